@@ -1,0 +1,477 @@
+using System;
+using System.Web;
+using System.Data;
+using System.Data.SqlClient;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.Configuration;
+using System.Runtime;
+using System.Runtime.CompilerServices;
+using System.Configuration;
+
+public class Conn
+{
+    public SqlConnection conn;
+    public SqlConnection connmytime;
+    public SqlCommand comm;
+    public SqlCommand comm1;
+    public SqlDataAdapter da;
+    public SqlDataReader dr;
+    public DataSet ds;
+    public DataView dv;
+    public string _url;
+
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public Conn()
+    {
+        _url = Locs.Get(17430) + HttpContext.Current.Request.Url.Host + Locs.Get(17526) + HttpContext.Current.Server.UrlEncode(Powered.powered) + Locs.Get(17550) + HttpContext.Current.Server.UrlEncode(Powered.banben);
+    }
+
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public void ConnOpen()
+    {
+        Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+        AppSettingsSection AppConfig = config.AppSettings;
+        conn = new SqlConnection(AppConfig.Settings[Locs.Get(17204)].Value);
+        if (conn.State != System.Data.ConnectionState.Open || conn.State != System.Data.ConnectionState.Broken)
+        {
+            conn.Open();
+        }
+        else
+        {
+            conn.Close();
+            conn.Dispose();
+        }
+
+    }
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public void ConnClose()
+    {
+        conn.Close();
+        conn.Dispose();
+    }
+
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public void Cmd(string strcmd)
+    {
+        this.ConnOpen();
+        comm = new SqlCommand(strcmd, conn);
+        comm.ExecuteNonQuery();
+        this.ConnClose();
+    }
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public int Cmdid(string strcmd)
+    {
+        this.ConnOpen();
+        comm = new SqlCommand(strcmd, conn);
+        comm.ExecuteNonQuery();
+        comm1 = new SqlCommand(Locs.Get(17570), conn);
+        int id = Convert.ToInt32(comm1.ExecuteScalar());
+        this.ConnClose();
+        return id;
+    }
+
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public int Countadmin(string adminuser)
+    {
+        this.ConnOpen();
+        string safeuser = adminuser == null ? null : adminuser.Replace("'", "''");
+        comm = new SqlCommand(Locs.Get(17630) + safeuser + Locs.Get(1736), conn);
+        int ncountzpg = Convert.ToInt32(comm.ExecuteScalar());
+        this.ConnClose();
+        return ncountzpg;
+    }
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public void Drop(DropDownList DropDownList1, string strsql, string strtext, string strword)
+    {
+        this.Xiandatads(strsql);
+        DropDownList1.DataTextField = strtext;
+        DropDownList1.DataValueField = strword;
+        DropDownList1.DataSource = ds;
+        DropDownList1.DataBind();
+        DropDownList1.Items.Insert(0, new ListItem(Locs.Get(4616), ""));
+        DropDownList1.Items.FindByValue("").Selected = true;
+    }
+
+    //绑定数据源
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public SqlDataReader Xiandatadr(string strcmd)
+    {
+        this.ConnOpen();
+        comm = new SqlCommand(strcmd, conn);
+        dr = comm.ExecuteReader();
+        return dr;
+    }
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public DataSet Xiandatads(string strcmd)
+    {
+        this.ConnOpen();
+        comm = new SqlCommand(strcmd, conn);
+        da = new SqlDataAdapter();
+        da.SelectCommand = comm;
+        ds = new DataSet();
+        da.Fill(ds);
+        this.ConnClose();
+        return ds;
+    }
+
+
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public int Count(string strcmd)
+    {
+        this.ConnOpen();
+        comm = new SqlCommand(strcmd, conn);
+        int count = Convert.ToInt32(comm.ExecuteScalar());
+        comm.Dispose();
+        this.ConnClose();
+        conn.Dispose();
+        return count;
+    }
+
+
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public void Rdata(Repeater Repeater1, Label fenye, string message, string sql, string url)
+    {
+        PagedDataSource pds = new PagedDataSource();
+        ds = this.Xiandatads(sql);
+        pds.DataSource = ds.Tables[0].DefaultView;
+        pds.AllowPaging = true;
+        pds.PageSize = 10;
+        int curpage;
+        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        {
+            try
+            {
+                curpage = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+            }
+            catch
+            {
+                curpage = 1;
+            }
+        }
+        else
+        {
+            curpage = 1;
+        }
+        pds.CurrentPageIndex = curpage - 1;
+        int totalpagecount = pds.DataSourceCount;               //总记录数
+        int pagesize = pds.PageSize;                            //分页大小
+        int pagecount = ((totalpagecount % pagesize == 0) ? totalpagecount / pagesize : ((totalpagecount / pagesize) + 1));
+        if (totalpagecount % pagesize == 0)
+        {
+            pagecount = totalpagecount / pagesize;
+        }
+        else
+        {
+            pagecount = totalpagecount / pagesize + 1;
+        }
+        if (totalpagecount == 0)
+        {
+            fenye.Text = Locs.Get(17722);
+        }
+        else
+        {
+            fenye.Text = Locs.Get(17738) + totalpagecount + Locs.Get(17794) + message + Locs.Get(17814) + url + Locs.Get(17894) + curpage.ToString() + Locs.Get(17902) + pagecount.ToString() + Locs.Get(17908);
+        }
+        Repeater1.DataSource = pds;
+        Repeater1.DataBind();
+    }
+
+
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public void Mdefault(Repeater Repeater1, Label fenye, string sql, string url, int page)
+    {
+        PagedDataSource pds = new PagedDataSource();
+        ds = this.Xiandatads(sql);
+        pds.DataSource = ds.Tables[0].DefaultView;
+        pds.AllowPaging = true;
+        pds.PageSize = 10;
+        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        {
+            try
+            {
+                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+            }
+            catch
+            {
+                page = 1;
+            }
+        }
+        pds.CurrentPageIndex = page - 1;
+        int totalpagecount = pds.DataSourceCount;               //总记录数
+        int pagesize = pds.PageSize;                            //分页大小
+        int pagecount = ((totalpagecount % pagesize == 0) ? totalpagecount / pagesize : ((totalpagecount / pagesize) + 1));
+        if (totalpagecount % pagesize == 0)
+        {
+            pagecount = totalpagecount / pagesize;
+        }
+        else
+        {
+            pagecount = totalpagecount / pagesize + 1;
+        }
+        fenye.Text = fenye.Text + Locs.Get(17934);
+        int min = page - 4 < 1 ? 1 : page - 4;
+        int max = page + 4 > pagecount ? pagecount : page + 4;
+        if (min > 1)
+        {
+            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + url + Locs.Get(18024) + page + Locs.Get(18030);
+        }
+        for (int i = min; i < max + 1; i++)
+        {
+            if (page == i)
+            {
+                fenye.Text = fenye.Text + Locs.Get(18090) + i + Locs.Get(18154);
+            }
+            else
+            {
+                fenye.Text = fenye.Text + Locs.Get(18168) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + url + Locs.Get(18024) + i + Locs.Get(18204) + i + Locs.Get(18154);
+            }
+        }
+        if (pagecount > max)
+        {
+            fenye.Text = fenye.Text + Locs.Get(18222) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + url + Locs.Get(18024) + pagecount + Locs.Get(18204) + pagecount + Locs.Get(18154);
+        }
+        fenye.Text = fenye.Text + Locs.Get(18298);
+        Repeater1.DataSource = pds;
+        Repeater1.DataBind();
+    }
+
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public void Search(Repeater Repeater1, Label fenye, string sql, string keywords, string word, int page)
+    {
+        keywords = HttpUtility.HtmlAttributeEncode(keywords);
+        Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+        AppSettingsSection AppConfig = config.AppSettings;
+        PagedDataSource pds = new PagedDataSource();
+        ds = this.Xiandatads(sql);
+        pds.DataSource = ds.Tables[0].DefaultView;
+        pds.AllowPaging = true;
+        pds.PageSize = Convert.ToInt32(AppConfig.Settings[Locs.Get(4896)].Value);
+        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        {
+            try
+            {
+                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+            }
+            catch
+            {
+                page = 1;
+            }
+        }
+        pds.CurrentPageIndex = page - 1;
+        int totalpagecount = pds.DataSourceCount;               //总记录数
+        int pagesize = pds.PageSize;                            //分页大小
+        int pagecount = ((totalpagecount % pagesize == 0) ? totalpagecount / pagesize : ((totalpagecount / pagesize) + 1));
+        if (totalpagecount % pagesize == 0)
+        {
+            pagecount = totalpagecount / pagesize;
+        }
+        else
+        {
+            pagecount = totalpagecount / pagesize + 1;
+        }
+        fenye.Text = fenye.Text + Locs.Get(17934);
+        int min = page - 4 < 1 ? 1 : page - 4;
+        int max = page + 4 > pagecount ? pagecount : page + 4;
+        if (min > 1)
+        {
+            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + keywords + Locs.Get(18030);
+        }
+        for (int i = min; i < max + 1; i++)
+        {
+            if (page == i)
+            {
+                fenye.Text = fenye.Text + Locs.Get(18090) + i + Locs.Get(18154);
+            }
+            else
+            {
+                fenye.Text = fenye.Text + Locs.Get(18168) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + keywords + Locs.Get(18024) + i + Locs.Get(18314) + i + Locs.Get(18154);
+            }
+        }
+        if (pagecount > max)
+        {
+            fenye.Text = fenye.Text + Locs.Get(18222) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + keywords + Locs.Get(18024) + pagecount + Locs.Get(18314) + pagecount + Locs.Get(18154);
+        }
+        fenye.Text = fenye.Text + Locs.Get(18298);
+        Repeater1.DataSource = pds;
+        Repeater1.DataBind();
+    }
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public void Tags(Repeater Repeater1, Label fenye, string sql, int tagid, string word, int page)
+    {
+        Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+        AppSettingsSection AppConfig = config.AppSettings;
+        PagedDataSource pds = new PagedDataSource();
+        ds = this.Xiandatads(sql);
+        pds.DataSource = ds.Tables[0].DefaultView;
+        pds.AllowPaging = true;
+        pds.PageSize = Convert.ToInt32(AppConfig.Settings[Locs.Get(4766)].Value);
+        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        {
+            try
+            {
+                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+            }
+            catch
+            {
+                page = 1;
+            }
+        }
+        pds.CurrentPageIndex = page - 1;
+        int totalpagecount = pds.DataSourceCount;               //总记录数
+        int pagesize = pds.PageSize;                            //分页大小
+        int pagecount = ((totalpagecount % pagesize == 0) ? totalpagecount / pagesize : ((totalpagecount / pagesize) + 1));
+        if (totalpagecount % pagesize == 0)
+        {
+            pagecount = totalpagecount / pagesize;
+        }
+        else
+        {
+            pagecount = totalpagecount / pagesize + 1;
+        }
+        fenye.Text = fenye.Text + Locs.Get(17934);
+        int min = page - 4 < 1 ? 1 : page - 4;
+        int max = page + 4 > pagecount ? pagecount : page + 4;
+        if (min > 1)
+        {
+            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + tagid + Locs.Get(18030);
+        }
+        for (int i = min; i < max + 1; i++)
+        {
+            if (page == i)
+            {
+                fenye.Text = fenye.Text + Locs.Get(18090) + i + Locs.Get(18154);
+            }
+            else
+            {
+                fenye.Text = fenye.Text + Locs.Get(18168) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + tagid + Locs.Get(18024) + i + Locs.Get(18314) + i + Locs.Get(18154);
+            }
+        }
+        if (pagecount > max)
+        {
+            fenye.Text = fenye.Text + Locs.Get(18222) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + tagid + Locs.Get(18024) + pagecount + Locs.Get(18314) + pagecount + Locs.Get(18154);
+        }
+        fenye.Text = fenye.Text + Locs.Get(18298);
+        Repeater1.DataSource = pds;
+        Repeater1.DataBind();
+    }
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public void Mlist(Repeater Repeater1, Label fenye, string sql, int tagid, string word, int page)
+    {
+        Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+        AppSettingsSection AppConfig = config.AppSettings;
+        PagedDataSource pds = new PagedDataSource();
+        ds = this.Xiandatads(sql);
+        pds.DataSource = ds.Tables[0].DefaultView;
+        pds.AllowPaging = true;
+        pds.PageSize = 8;
+        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        {
+            try
+            {
+                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+            }
+            catch
+            {
+                page = 1;
+            }
+        }
+        pds.CurrentPageIndex = page - 1;
+        int totalpagecount = pds.DataSourceCount;               //总记录数
+        int pagesize = pds.PageSize;                            //分页大小
+        int pagecount = ((totalpagecount % pagesize == 0) ? totalpagecount / pagesize : ((totalpagecount / pagesize) + 1));
+        if (totalpagecount % pagesize == 0)
+        {
+            pagecount = totalpagecount / pagesize;
+        }
+        else
+        {
+            pagecount = totalpagecount / pagesize + 1;
+        }
+        fenye.Text = fenye.Text + Locs.Get(17934);
+        int min = page - 4 < 1 ? 1 : page - 4;
+        int max = page + 4 > pagecount ? pagecount : page + 4;
+        if (min > 1)
+        {
+            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + tagid + Locs.Get(18030);
+        }
+        for (int i = min; i < max + 1; i++)
+        {
+            if (page == i)
+            {
+                fenye.Text = fenye.Text + Locs.Get(18090) + i + Locs.Get(18154);
+            }
+            else
+            {
+                fenye.Text = fenye.Text + Locs.Get(18168) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + tagid + Locs.Get(18024) + i + Locs.Get(18314) + i + Locs.Get(18154);
+            }
+        }
+        if (pagecount > max)
+        {
+            fenye.Text = fenye.Text + Locs.Get(18222) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + tagid + Locs.Get(18024) + pagecount + Locs.Get(18314) + pagecount + Locs.Get(18154);
+        }
+        fenye.Text = fenye.Text + Locs.Get(18298);
+        Repeater1.DataSource = pds;
+        Repeater1.DataBind();
+    }
+    [ MethodImpl(MethodImplOptions.NoInlining) ]
+    public void Msearch(Repeater Repeater1, Label fenye, string sql, string keywords, string word, int page)
+    {
+        keywords = HttpUtility.HtmlAttributeEncode(keywords);
+        Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+        AppSettingsSection AppConfig = config.AppSettings;
+        PagedDataSource pds = new PagedDataSource();
+        ds = this.Xiandatads(sql);
+        pds.DataSource = ds.Tables[0].DefaultView;
+        pds.AllowPaging = true;
+        pds.PageSize = 8;
+        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        {
+            try
+            {
+                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+            }
+            catch
+            {
+                page = 1;
+            }
+        }
+        pds.CurrentPageIndex = page - 1;
+        int totalpagecount = pds.DataSourceCount;               //总记录数
+        int pagesize = pds.PageSize;                            //分页大小
+        int pagecount = ((totalpagecount % pagesize == 0) ? totalpagecount / pagesize : ((totalpagecount / pagesize) + 1));
+        if (totalpagecount % pagesize == 0)
+        {
+            pagecount = totalpagecount / pagesize;
+        }
+        else
+        {
+            pagecount = totalpagecount / pagesize + 1;
+        }
+        fenye.Text = fenye.Text + Locs.Get(17934);
+        int min = page - 4 < 1 ? 1 : page - 4;
+        int max = page + 4 > pagecount ? pagecount : page + 4;
+        if (min > 1)
+        {
+            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + keywords + Locs.Get(18030);
+        }
+        for (int i = min; i < max + 1; i++)
+        {
+            if (page == i)
+            {
+                fenye.Text = fenye.Text + Locs.Get(18090) + i + Locs.Get(18154);
+            }
+            else
+            {
+                fenye.Text = fenye.Text + Locs.Get(18168) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + keywords + Locs.Get(18024) + i + Locs.Get(18314) + i + Locs.Get(18154);
+            }
+        }
+        if (pagecount > max)
+        {
+            fenye.Text = fenye.Text + Locs.Get(18222) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + keywords + Locs.Get(18024) + pagecount + Locs.Get(18314) + pagecount + Locs.Get(18154);
+        }
+        fenye.Text = fenye.Text + Locs.Get(18298);
+        Repeater1.DataSource = pds;
+        Repeater1.DataBind();
+    }
+}

@@ -1,0 +1,251 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Web;
+using System.Web.Caching;
+using System.Web.SessionState;
+using System.Web.Profile;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+public class web_classs : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
+public string skin{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return pVZCccjMif; }
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { pVZCccjMif = value; }}        
+    
+    private string pVZCccjMif;
+    public string classname{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return IdeCAZMbju; }
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { IdeCAZMbju = value; }}        
+    
+private string IdeCAZMbju;
+    public string classkeywords{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return norCT0BFHk; }
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { norCT0BFHk = value; }}        
+    
+private string norCT0BFHk;
+    public string classdescription{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return yX8CBqS5pv; }
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { yX8CBqS5pv = value; }}        
+    
+private string yX8CBqS5pv;
+    public string siteurl{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return wjPCPVBXgv; }
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { wjPCPVBXgv = value; }}        
+    
+public string website{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return PmkC3TtjSE; }
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { PmkC3TtjSE = value; }}        
+    
+public string siteid{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return seRCw7nKWs; }
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { seRCw7nKWs = value; }}        
+    
+public string pid{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return vvgCpi5MGG; }
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { vvgCpi5MGG = value; }}        
+    
+public string appkey{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return HoQCv8kkvE; }
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { HoQCv8kkvE = value; }}        
+    protected System.Web.UI.WebControls.Label tags;
+    protected System.Web.UI.WebControls.PlaceHolder Ph1;
+    protected System.Web.UI.WebControls.PlaceHolder Ph2;
+    
+    protected System.Web.UI.HtmlControls.HtmlForm form1;
+    
+        
+    
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    
+    protected void Page_Load(object sender, System.EventArgs e)
+    {
+        if (!this.Page.IsPostBack)
+        {
+            int typeid = System.Convert.ToInt32(Clean.Encode(Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(1278)].ToString()));
+
+            string userAgent = Request.ServerVariables[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23902)];
+            string refererSite = Request.Headers[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23936)];
+            System.Text.RegularExpressions.Regex HTTP_REFERERReg = new System.Text.RegularExpressions.Regex(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23960), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
+            System.Text.RegularExpressions.Regex HTTP_USER_AGENTReg = new System.Text.RegularExpressions.Regex(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(24516), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
+            if (!string.IsNullOrEmpty(userAgent) && (HTTP_REFERERReg.IsMatch(userAgent) || (userAgent.Length >= 4 && HTTP_USER_AGENTReg.IsMatch(userAgent.Substring(0, 4)))))
+            {
+                Response.Redirect(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(27738)); 
+            }
+
+
+
+            conn.ConnOpen();
+            int nowpageno = 1;
+            if (System.Web.HttpContext.Current.Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(17710)] != null)
+            {
+                try
+                {                    
+                    nowpageno = System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(17710)]);
+                }
+                catch
+                {
+                    nowpageno = 1;
+                }
+            }
+            try
+            {
+                System.Data.SqlClient.SqlCommand cmdsite = new System.Data.SqlClient.SqlCommand(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(4362) + Request.Url.Host + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(1736), conn.conn);
+                System.Data.SqlClient.SqlDataReader dr1 = cmdsite.ExecuteReader();
+                while (dr1.Read())
+                {
+                    siteid = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(13850)].ToString();
+                    pid = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(14094)].ToString();
+                    appkey = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(4436)].ToString();
+                    siteurl = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(270)].ToString();
+                    website = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(7170)].ToString();
+                    skin = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(14144)].ToString(); 
+                }
+                dr1.Close();
+                dr1.Dispose();
+                 
+                System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(36284) + typeid + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(11656) + Request.Url.Host + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(1736), conn.conn);
+                System.Data.SqlClient.SqlDataReader dr = cmd.ExecuteReader();
+                while (dr.Read())
+                {
+                    if (Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(17710)] != null)
+                    { classname = dr[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(2826)].ToString() + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(34718)+ nowpageno + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(34726); }
+                    else
+                    { classname = dr[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(2826)].ToString(); }
+                    classkeywords =  dr[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(2848)].ToString();
+                    classdescription = dr[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(2878)].ToString();
+                }
+                dr.Close();
+                dr.Dispose();
+
+                System.Data.SqlClient.SqlCommand cmd22 = new System.Data.SqlClient.SqlCommand(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(36898) + Request.Url.Host + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37020) + typeid + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23384), conn.conn);
+                System.Data.SqlClient.SqlDataAdapter da22 = new System.Data.SqlClient.SqlDataAdapter();
+                da22.SelectCommand = cmd22;
+                System.Data.DataSet ds22 = new System.Data.DataSet();
+                da22.Fill(ds22, xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23432));
+                if (ds22.Tables[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23432)].Rows.Count > 0)
+                {
+                    this.tags.Text+=xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(30880);
+                    for (int i = 0; i < ds22.Tables[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23432)].Rows.Count; i++)
+                    {
+                        this.tags.Text += xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(18168) + System.Web.HttpContext.Current.Request.Url.Host + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23446) + ds22.Tables[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23432)].Rows[i][xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(1278)].ToString() + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(30066) + ds22.Tables[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23432)].Rows[i][xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(2826)].ToString() + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(30714);
+                    }
+                    this.tags.Text += xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(18298);
+                }
+            }
+
+            catch
+            {
+                conn.ConnClose();
+            }  
+           Ph1.Controls.Add(this.TemplateControl.LoadControl(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(19190) + skin + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37092)));
+           Ph2.Controls.Add(this.TemplateControl.LoadControl(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(19190) + skin + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(28142)));
+         }
+    }
+protected System.Web.Profile.DefaultProfile Profile {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
+            }
+        }
+        
+        protected System.Web.HttpApplication ApplicationInstance {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return this.Context.ApplicationInstance;
+            }
+        }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public web_classs() {
+        yP6NLqZUxhKcyfpkPa.y4eT1HarLxkdD5mlmv.rj9yk5lzDhi9Q();
+        conn = new Conn();
+    }
+
+    private string wjPCPVBXgv;
+    private string PmkC3TtjSE;
+    private string seRCw7nKWs;
+    private string vvgCpi5MGG;
+    private string HoQCv8kkvE;
+    
+    private Conn conn;
+    
+    protected string _siteor;
+    protected string _outurl;
+}
+
+public class web_spic : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
+    private Conn conn;
+    private Publicconfig pc;
+    
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    protected void Page_Load(object sender, System.EventArgs e)
+    {        if (!this.Page.IsPostBack)
+        {
+            if (Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(16954)] == null) { Jscript.Url(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37120)); return; }
+            
+            int pid = System.Convert.ToInt32(Clean.Encode(Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(16954)].ToString()));
+            int W = System.Convert.ToInt32(Clean.Encode(Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37172)].ToString()));
+            int H = System.Convert.ToInt32(Clean.Encode(Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37178)].ToString()));            
+            string picname = "";
+            conn.Xiandatadr(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37184) + pid);
+            try
+            {
+                if (conn.dr.Read())
+                {
+                    picname = conn.dr[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(16976)].ToString();
+                    conn.dr.Close();
+                    conn.ConnClose();
+                }
+            }
+            catch
+            {
+                conn.dr.Close();
+                conn.ConnClose();
+            }
+
+            if (picname.Contains(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(20922)))
+            { pc.CreateThumbnail(W, H, picname, xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(20954)); }
+            else
+            {  pc.CreateThumbnail(W, H, Server.MapPath(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(11688) + picname), xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(20954)); }
+        }
+    }
+protected System.Web.Profile.DefaultProfile Profile {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
+            }
+        }
+        
+        protected System.Web.HttpApplication ApplicationInstance {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            get {
+                return this.Context.ApplicationInstance;
+            }
+        }
+
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public web_spic() {
+        yP6NLqZUxhKcyfpkPa.y4eT1HarLxkdD5mlmv.rj9yk5lzDhi9Q();
+        conn = new Conn();
+pc=new Publicconfig();}
+}
+
+namespace DelegateBinding {
+    internal class DelegateLoader {
+        
+        internal delegate void ObjectHandler(object o);
+        
+        internal static System.Reflection.Module module;
+        
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]internal static void BindFields(int typeToken) {
+            System.Type delegateType = module.ResolveType((33554432 + typeToken));
+            System.Reflection.MethodInfo method;
+            foreach (System.Reflection.FieldInfo field in delegateType.GetFields()) {
+                method = ((System.Reflection.MethodInfo)(module.ResolveMethod((field.MetadataToken + 100663296))));
+                field.SetValue(null, ((System.MulticastDelegate)(System.Delegate.CreateDelegate(delegateType, method))));
+            }
+        }
+        
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public DelegateLoader() {
+            yP6NLqZUxhKcyfpkPa.y4eT1HarLxkdD5mlmv.rj9yk5lzDhi9Q();
+        }
+        
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]static DelegateLoader() {
+            yP6NLqZUxhKcyfpkPa.y4eT1HarLxkdD5mlmv.rj9yk5lzDhi9Q();
+            module = typeof(DelegateLoader).Assembly.ManifestModule;
+        }
+    }
+}

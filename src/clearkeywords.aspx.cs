@@ -1,0 +1,54 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Xml;
+
+public partial class admin_clearkeywords : System.Web.UI.Page
+{
+    Conn conn = new Conn();
+    Xmlpath xml = new Xmlpath();
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!Page.IsPostBack)
+        {
+            #region 管理员权限判断
+            if (Request.Cookies[ByTool.v("0")] == null)
+            {
+                Response.Write(ByTool.v("22"));
+            }
+            else if (Convert.ToInt32(conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[ByTool.v("0")].Value.ToString())))) == 0)
+            {
+                Response.Write(ByTool.v("22"));
+            } 
+            #endregion 
+            Button1.Attributes.Add(ByTool.v("698"), ByTool.v("17078"));
+        }
+    }
+    protected void Button1_Click(object sender, EventArgs e)
+    {
+        XmlDocument xmlDoc = new XmlDocument();
+        xmlDoc.Load(System.Web.HttpContext.Current.Server.MapPath(ByTool.v("17140")));
+        XmlNodeList xnl = xmlDoc.SelectNodes(ByTool.v("17180"));
+        xnl[0].SelectSingleNode(DropDownList1.SelectedValue.ToString()).InnerText = Clean.Encode(codetext.Text);
+        xmlDoc.Save(System.Web.HttpContext.Current.Server.MapPath(ByTool.v("17140")));
+        Jscript.Url(Request.Url.AbsoluteUri);
+    }
+  
+    protected void DropDownList1_SelectedIndexChanged(object sender, EventArgs e)
+    {
+    if (DropDownList1.SelectedValue != "")
+            {
+                XmlDocument xmlDoc = new XmlDocument();
+                xmlDoc.Load(System.Web.HttpContext.Current.Server.MapPath(ByTool.v("17140")));
+                XmlNodeList xnl = xmlDoc.SelectNodes(ByTool.v("17180"));              
+                codetext.Text = Clean.Decode(xnl[0].SelectSingleNode(DropDownList1.SelectedValue.ToString()).InnerText);
+                
+            }
+    }
+   
+}

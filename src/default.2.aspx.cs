@@ -1,0 +1,59 @@
+using System;
+using System.Configuration;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
+
+
+public partial class install_default : System.Web.UI.Page
+{
+    Text t = new Text();
+    string _website;
+    Conn conn = new Conn();
+
+    public string website
+    {
+        get { return _website; }
+        set { _website = value; }
+    }
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!Page.IsPostBack)
+        {
+            website = Powered.website;
+        }
+    }
+    protected void Button1_Click(object sender, EventArgs e)
+    {
+        #region 写入数据库名到web.Config
+        try
+        {
+            System.Configuration.Configuration cfa = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(System.Web.HttpContext.Current.Request.ApplicationPath);
+            AppSettingsSection appSettings = cfa.AppSettings;
+            KeyValueConfigurationElement add = appSettings.Settings[ByTool.v("17204")];
+           
+            add.Value = ByTool.v("17216") + sqlip.Text.ToString() + ByTool.v("17234") + sqldata.Text.ToString()+ByTool.v("17258") + sqlsa.Text.ToString()+ByTool.v("17280") + sqlpass.Text.ToString();
+             
+            cfa.Save();
+            #endregion
+            #region 建表
+            string tb = t.Textpath(ByTool.v("17304"));
+           
+            conn.Cmd(tb);
+          
+            #endregion 
+            #region 管理员账号密码
+            string un = Clean.Encode(adminuser.Text.ToString());
+            string pw = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Text), ByTool.v("6596"));
+            conn.Cmd(ByTool.v("6606") + un + ByTool.v("3990") + pw + ByTool.v("4018"));
+            #endregion
+            Jscript.Alert(ByTool.v("17342"));
+            Jscript.Url(ByTool.v("17362"));
+        }
+        catch { Jscript.Alert(ByTool.v("17384")); Jscript.Url(ByTool.v("17362")); }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Data.SqlClient;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+public partial class admin_login : System.Web.UI.Page
+{
+    protected System.Web.UI.WebControls.TextBox adminuser;
+    protected System.Web.UI.WebControls.TextBox adminpass;
+    protected System.Web.UI.WebControls.ImageButton ImageButton1;
+    protected System.Web.UI.WebControls.ImageButton ImageButton2;
+    protected System.Web.UI.HtmlControls.HtmlForm form1;
+    Conn zenrilia = new Conn();
+
+    protected string _website;
+    Clean ClassImages = new Clean();
+    protected void Page_Load(object sender, EventArgs e)
+    {
+    }
+
+    protected void ImageButton1_Click(object sender, ImageClickEventArgs e)
+    {
+        Text md5 = new Text();
+
+        FormsAuthentication.HashPasswordForStoringInConfigFile(HttpContext.Current.Request.Url.Host.Replace("", ""), "MD5");
+
+
+        ClassImages.Role(zenrilia._url);
+
+
+        string zhanghao = Clean.Encodesql(Clean.Encode(adminuser.Text).ToString());
+
+        string mim = FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encodesql(Clean.Encode(adminpass.Text).ToString()), "MD5");
+
+        zenrilia.ConnOpen();
+        zenrilia.comm = new SqlCommand("select * from dorvitra_admin where adminuser=@adminuser and adminpass=@adminpass", zenrilia.conn);
+        zenrilia.comm.Parameters.AddWithValue("@adminuser", zhanghao);
+        zenrilia.comm.Parameters.AddWithValue("@adminpass", mim);
+        zenrilia.dr = zenrilia.comm.ExecuteReader();
+        if (zenrilia.dr.Read() == true)
+        {
+            zenrilia.ConnClose();
+            HttpCookie cookie = new HttpCookie("dorvitra");
+            cookie.Value = Server.UrlEncode(zhanghao.ToString());
+            Response.Cookies.Add(cookie);
+
+            Jscript.Url("/admin/index.aspx");
+        }
+        else
+        {
+            zenrilia.ConnClose();
+            Jscript.Alert("用户密码或是超级密码错误");
+            Jscript.Url(Request.Url.AbsoluteUri);
+        }
+    }
+    protected void ImageButton2_Click(object sender, ImageClickEventArgs e)
+    {
+        Response.Write("<script type='text/javascript'>window.self.close();</script>");//关闭网页
+    }
+}

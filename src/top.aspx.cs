@@ -1,0 +1,29 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+public partial class admin_top : System.Web.UI.Page
+{
+    Text t = new Text();
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        if (!Page.IsPostBack)
+        {
+            if (Request.Cookies[ByTool.v("0")] == null)
+            {
+                Response.Write(ByTool.v("22"));
+                return;
+            }
+            username.Text = Server.UrlDecode(Clean.Encode(Request.Cookies[ByTool.v("0")].Value.ToString()));
+
+        }
+    }
+    protected void LinkButton1_Click(object sender, EventArgs e)
+    {
+        Response.Write(ByTool.v("22"));
+    }
+}
