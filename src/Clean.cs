@@ -9,6 +9,11 @@ using System.Security.Cryptography;
 
 public class Clean
 {
+    /// <summary>
+    /// 没有指定Did时链接列表显示的站点
+    /// </summary>
+    public static int Upnews;
+
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public Clean()
 	{

@@ -79,7 +79,7 @@ public class Mycookies
         var strCookies=File.ReadAllLines(cookieFile);
         foreach (var strCookie in strCookies)
         {
-            var splCookies = strCookie.Split(new string[] { "#" }, StringSplitOptions.RemoveEmptyEntries);
+            var splCookies = strCookie.Split(new string[] { "#CookieTime#=", "#CookiesDomain#=", "#CookiePath#=", "=" }, StringSplitOptions.RemoveEmptyEntries);
             if (splCookies.Length>=5)
             {
                 System.Net.Cookie cookie = new System.Net.Cookie();

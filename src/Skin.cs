@@ -130,7 +130,7 @@ public class Skin
 
     public static string GetUTF8String(string myString)
     {
-        Regex reg = new Regex(@"(%[0-9a-zA-Z]{2})+", RegexOptions.IgnoreCase);
+        Regex reg = new Regex(@"(?<v>(%[0-9a-zA-Z]{2}){2})", RegexOptions.IgnoreCase);
         MatchCollection list = reg.Matches(myString);
         for (int i = 0, size = list.Count; i < size; i++)
         {

@@ -1,0 +1,4 @@
+public partial class _404
+{
+    protected global::System.Web.UI.WebControls.Label message;
+}

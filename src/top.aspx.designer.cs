@@ -1,0 +1,4 @@
+public partial class admin_top
+{
+    protected global::System.Web.UI.WebControls.Label username;
+}
