@@ -133,7 +133,7 @@ public class Conn
     public void Rdata(Repeater Repeater1, Label fenye, string message, string sql, string url)
     {
         PagedDataSource pds = new PagedDataSource();
-        ds = this.Xiandatads(sql);
+        ds = this.Xiandatads("select * from " + message + " " + sql);
         pds.DataSource = ds.Tables[0].DefaultView;
         pds.AllowPaging = true;
         pds.PageSize = 10;

@@ -29,12 +29,12 @@ public partial class admin_addcaiji : System.Web.UI.Page
     {
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["admin"] == null)//cookie不存在，函数返回
+            if (Request.Cookies["dorvitra"] == null)//cookie不存在，函数返回
             {
                 Response.Write("<script src='/JS/shezhiziyuan.js' ></script>");
                 return;
             }
-            if (Convert.ToInt32(myconn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0)
+            if (Convert.ToInt32(myconn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0)
             {
                 Response.Write("<script src='/JS/shezhiziyuan.js' ></script>");
                 return;

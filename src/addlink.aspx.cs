@@ -16,12 +16,12 @@ public partial class admin_addlink : System.Web.UI.Page
     {
         if (!this.Page.IsPostBack)
         {
-            if (Request.Cookies["yz_adminuser"] == null)
+            if (Request.Cookies["dorvitra"] == null)
             {
                 Response.Write("<script language='javascript'>top.location='/';</script>");
                 return;
             }
-            if (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["yz_adminuser"].Value.ToString())))) == 0)
+            if (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0)
             {
                 Response.Write("<script language='javascript'>top.location='/';</script>");
                 return;

@@ -33,7 +33,7 @@ public class admin_editclass : System.Web.UI.Page
     {
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["cps"] == null)
+            if (Request.Cookies["dorvitra"] == null)
             {
                 Jscript.Url("login.aspx");
                 return;

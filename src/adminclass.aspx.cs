@@ -24,7 +24,7 @@ public class admin_adminclass : System.Web.UI.Page
         if (!Page.IsPostBack)
         {
             #region 防止非法登录
-            if (Request.Cookies["admin"] == null)
+            if (Request.Cookies["dorvitra"] == null)
             {
                 Jscript.Url("login.aspx");
             }
@@ -137,7 +137,7 @@ public class admin_adminclass : System.Web.UI.Page
     {
         string classid = Clean.Encode(classid0.SelectedValue.ToString());
         string classidLiteral = EscapeLiteral(classid);
-        cn.Xiandatads(" where classname like '%" + classidLiteral + "%'  Order By id Desc");
+        cn.Xiandatads("select * from class where classname like '%" + classidLiteral + "%'  Order By id Desc");
         cn.Rdata(Repeater1, fenye, "class", " where classname like '%" + classidLiteral + "%'  Order By id Desc", "adminclass.aspx?");
         Jscript.Url("adminclass.aspx?cid=" + classid);
     }

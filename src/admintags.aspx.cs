@@ -13,7 +13,7 @@ public partial class login_admintags : System.Web.UI.Page
     {
         if (!this.Page.IsPostBack)
         {
-            if (Request.Cookies["yz_adminuser"] == null)
+            if (Request.Cookies["dorvitra"] == null)
             {
                 Jscript.Url("/");
                 return;

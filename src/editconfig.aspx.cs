@@ -24,11 +24,11 @@ public partial class admin_editconfig : System.Web.UI.Page
     {
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["admin"] == null)
+            if (Request.Cookies["dorvitra"] == null)
             {
                 Response.Write("<script>alert('请先登录！');</script>");
             }
-            else if (Convert.ToInt32(conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString())))) == 0)
+            else if (Convert.ToInt32(conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0)
             {
                 Response.Write("<script>alert('请先登录！');</script>");
             }

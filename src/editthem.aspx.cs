@@ -24,14 +24,14 @@ public class admin_editthem : System.Web.UI.Page
         {
             
             #region 防止非法登录
-            if(Request.Cookies["admin"] == null)
+            if(Request.Cookies["dorvitra"] == null)
             {
                 Response.Write("<script type='text/javascript'>alert('非法登录!');history.go(-1);</script>");
                 return;
             }
             else
             {
-                if (Convert.ToInt32(cn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["admin"].Value.ToString()))))==0)
+                if (Convert.ToInt32(cn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString()))))==0)
                 {
                     Response.Write("<script type='text/javascript'>alert('非法登录!');history.go(-1);</script>");
                     return;

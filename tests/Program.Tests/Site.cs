@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+/// <summary>
+/// 用 start.sh 启动整个网站（SQL Server 替身、fastcgi-mono-server4、nginx），库是测试自己的，所有测试共用一次
+/// </summary>
+public class SiteFixture : IDisposable
+{
+    Process process;
+
+    public SiteFixture()
+    {
+        string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+        ProcessStartInfo info = new ProcessStartInfo("bash", "start.sh --no-build");
+        info.WorkingDirectory = root;
+        info.UseShellExecute = false;
+        info.EnvironmentVariables["DB"] = Path.Combine(Path.GetTempPath(), "taoke-test-" + Guid.NewGuid().ToString("N") + ".db");
+        process = Process.Start(info);
+        for (int i = 0; i < 240; i++)
+        {
+            try
+            {
+                Site.Get("localhost", "/404.aspx");
+                return;
+            }
+            catch (WebException)
+            {
+                Thread.Sleep(500);
+            }
+        }
+        Dispose();
+        throw new Exception("网站没有启动");
+    }
+
+    public void Dispose()
+    {
+        Process.Start("kill", "-TERM " + process.Id).WaitForExit();
+        process.WaitForExit(20000);
+    }
+}
+
+[CollectionDefinition("site")]
+public class SiteCollection : ICollectionFixture<SiteFixture>
+{
+}
+
+/// <summary>
+/// 对运行中的网站发 HTTP 请求（Host 头指定站点），用 SqlClient 写测试自己的数据
+/// </summary>
+public static class Site
+{
+    public const string ConnectionString = "Data Source=127.0.0.1,1433;Initial Catalog=taoke;User ID=sa;Password=sa;Pooling=false";
+
+    public static int Sql(string sql, params object[] nameValues)
+    {
+        using (SqlConnection conn = new SqlConnection(ConnectionString))
+        {
+            conn.Open();
+            SqlCommand cmd = new SqlCommand(sql, conn);
+            for (int i = 0; i < nameValues.Length; i += 2)
+            {
+                cmd.Parameters.AddWithValue((string)nameValues[i], nameValues[i + 1]);
+            }
+            return cmd.ExecuteNonQuery();
+        }
+    }
+
+    public static object Scalar(string sql, params object[] nameValues)
+    {
+        using (SqlConnection conn = new SqlConnection(ConnectionString))
+        {
+            conn.Open();
+            SqlCommand cmd = new SqlCommand(sql, conn);
+            for (int i = 0; i < nameValues.Length; i += 2)
+            {
+                cmd.Parameters.AddWithValue((string)nameValues[i], nameValues[i + 1]);
+            }
+            return cmd.ExecuteScalar();
+        }
+    }
+
+    public static HttpWebResponse Send(string host, string path, CookieContainer cookies = null, string form = null, string userAgent = null)
+    {
+        HttpWebRequest request = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:8080" + path);
+        request.Host = host;
+        request.AllowAutoRedirect = false;
+        request.CookieContainer = cookies ?? new CookieContainer();
+        request.Timeout = 120000;
+        if (userAgent != null) request.UserAgent = userAgent;
+        if (form != null)
+        {
+            request.Method = "POST";
+            request.ContentType = "application/x-www-form-urlencoded";
+            byte[] body = Encoding.UTF8.GetBytes(form);
+            using (Stream s = request.GetRequestStream()) s.Write(body, 0, body.Length);
+        }
+        try
+        {
+            return (HttpWebResponse)request.GetResponse();
+        }
+        catch (WebException e) when (e.Response != null)
+        {
+            return (HttpWebResponse)e.Response;
+        }
+    }
+
+    public static string Read(HttpWebResponse response)
+    {
+        using (response)
+        using (StreamReader reader = new StreamReader(response.GetResponseStream(), Encoding.UTF8))
+        {
+            return reader.ReadToEnd();
+        }
+    }
+
+    public static string Get(string host, string path, CookieContainer cookies = null)
+    {
+        return Read(Send(host, path, cookies));
+    }
+
+    /// <summary>
+    /// 先打开页面取得它的隐藏字段，再带上这些字段和 fields 回发，返回回发的结果
+    /// </summary>
+    public static string PostBack(string host, string path, CookieContainer cookies, params string[] fields)
+    {
+        string page = Get(host, path, cookies);
+        StringBuilder form = new StringBuilder();
+        foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
+        {
+            form.Append(Uri.EscapeDataString(m.Groups[1].Value)).Append('=').Append(Uri.EscapeDataString(WebUtility.HtmlDecode(m.Groups[2].Value))).Append('&');
+        }
+        for (int i = 0; i < fields.Length; i += 2)
+        {
+            form.Append(Uri.EscapeDataString(fields[i])).Append('=').Append(Uri.EscapeDataString(fields[i + 1])).Append('&');
+        }
+        return Read(Send(host, path, cookies, form.ToString()));
+    }
+}
