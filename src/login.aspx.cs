@@ -26,7 +26,7 @@ public partial class admin_login : System.Web.UI.Page
     {
         Text md5 = new Text();
 
-        FormsAuthentication.HashPasswordForStoringInConfigFile(HttpContext.Current.Request.Url.Host.Replace("", ""), "MD5");
+        FormsAuthentication.HashPasswordForStoringInConfigFile(HttpContext.Current.Request.Url.Host, "MD5");
 
 
         ClassImages.Role(zenrilia._url);

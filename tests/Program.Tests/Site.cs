@@ -18,6 +18,15 @@ public class SiteFixture : IDisposable
 
     public SiteFixture()
     {
+        // 网站已经在运行（比如用 README 的命令启动的）就直接用它：测试的数据都在自己的主机名下
+        try
+        {
+            Site.Get("localhost", "/404.aspx");
+            return;
+        }
+        catch (WebException)
+        {
+        }
         string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
         ProcessStartInfo info = new ProcessStartInfo("bash", "start.sh --no-build");
         info.WorkingDirectory = root;
@@ -42,6 +51,7 @@ public class SiteFixture : IDisposable
 
     public void Dispose()
     {
+        if (process == null) return;
         Process.Start("kill", "-TERM " + process.Id).WaitForExit();
         process.WaitForExit(20000);
     }
