@@ -49,7 +49,7 @@ public class _default : System.Web.UI.Page
             // characters, and Math.Min keeps Substring in range for shorter agents.
             Regex reg1 = new Regex("mobile|nokia|iphone|ipad|android|samsung|htc|blackberry", RegexOptions.IgnoreCase | RegexOptions.Multiline);
 
-            Regex reg2 = new Regex("mobile|m.|mob.|Wap|Pad|phone|iPod|nokia|samsung|LG|android|motorola|blackberry|sony|dell|hp|cisco|Pda|ucweb|lenova|thinkpad", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            Regex reg2 = new Regex("mobile|m\\.|mob\\.|Wap|Pad|phone|iPod|nokia|samsung|LG|android|motorola|blackberry|sony|dell|hp|cisco|Pda|ucweb|lenova|thinkpad", RegexOptions.IgnoreCase | RegexOptions.Multiline);
 
 
             //显示手机网页

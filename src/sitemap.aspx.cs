@@ -28,6 +28,8 @@ public class sitemap : System.Web.UI.Page
                 System.Configuration.AppSettingsSection rootWebConfigAppConfig = rootWebConfig.AppSettings;
 
                 StringBuilder str = new StringBuilder();
+                //网站地图的根元素，结尾写的 </urlset> 与它成对
+                Response.Write("<?xml version=\"1.0\" encoding=\"UTF-8\"?><urlset xmlns=\"http://www.sitemaps.org/schemas/sitemap/0.9\">");
                 Response.Write("<url><loc>http://</loc><changefreq>daily</changefreq><priority>1.0</priority></url>");
 
                 Response.Write("<url><loc>http:///</loc><changefreq>daily</changefreq><priority>1.0</priority></url>");

@@ -168,7 +168,7 @@ public partial class web_search : System.Web.UI.Page
 
             // This must follow the settings read, since skin picks the folder the search control
             // loads from.
-            Ph1.Controls.Add(this.TemplateControl.LoadControl("Skin/" + skin + "/Web_Search.ascx"));
+            Ph1.Controls.Add(this.TemplateControl.LoadControl("skin/" + skin + "/Web_Search.ascx"));
         }
     }
 }

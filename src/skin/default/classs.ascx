@@ -1,0 +1,7 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="skin_classs" %>
+<ul class="goods">
+<asp:Repeater ID="Repeater1" runat="server" OnItemCreated="Repeater1_ItemCreated">
+<ItemTemplate><asp:Label ID="Label1" runat="server" /></ItemTemplate>
+</asp:Repeater>
+</ul>
+<div class="pages"><asp:Label ID="fenye" runat="server" /></div>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="web_tag" %>
+<!DOCTYPE html>
+<html>
+<head>
+<meta charset="utf-8" />
+<title><%= tagname %></title>
+<meta name="keywords" content="<%= tagkeywords %>" />
+</head>
+<body>
+<%= Skin.head() %>
+<form id="form1" runat="server">
+<asp:PlaceHolder ID="Ph1" runat="server" />
+<asp:Label ID="tags" runat="server" />
+<asp:PlaceHolder ID="Ph2" runat="server" />
+</form>
+<%= Skin.foot() %>
+</body>
+</html>

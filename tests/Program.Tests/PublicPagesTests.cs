@@ -1,0 +1,170 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
+using System.Xml.Linq;
+using Xunit;
+
+/// <summary>
+/// 前台页面：首页、商品页、分类页、标签页、搜索记录、网站地图、同义词替换、手机跳转
+/// </summary>
+[Collection("site")]
+public class PublicPagesTests
+{
+    const string Desktop = "Mozilla/5.0 (X11; Linux x86_64) Chrome/120.0";
+
+    static string Page(string host, string path)
+    {
+        return Site.Read(Site.Send(host, path, null, null, Desktop));
+    }
+
+    /// <summary>
+    /// 清掉 host 在这些表里的旧行（同一个库可能已跑过测试），column 是各表的主机名列
+    /// </summary>
+    static void Clear(string host, params string[] tableColumns)
+    {
+        for (int i = 0; i < tableColumns.Length; i += 2)
+        {
+            Site.Sql("delete from " + tableColumns[i] + " where " + tableColumns[i + 1] + "=@h", "@h", host);
+        }
+    }
+
+    [Fact]
+    public void HomePageShowsHotKeywordsSiteTitleContentAndSkinHeader()
+    {
+        const string h = "home.test";
+        Clear(h, "Tsites", "webhost", "Thotsy", "webhost", "webconm", "webewm", "ET_indextags", "site");
+        Site.Sql("insert into Tsites (webhost, titles, skin) values (@h, '首页测试标题', 'default')", "@h", h);
+        Site.Sql("insert into Thotsy (webhost, handles, keywords, Popnotes) values (@h, 'hothome', '首页热词', 5)", "@h", h);
+        Site.Sql("insert into webconm (webewm, skin) values (@h, 'default')", "@h", h);
+        Site.Sql("insert into ET_indextags (site, title, isuse) values (@h, '首页专题', 1)", "@h", h);
+        string page = Page(h, "/");
+        Assert.Contains("<title>首页测试标题</title>", page);
+        Assert.Contains("<a href=\"/supper-hothome.html\" target=\"_blank\">首页热词</a>", page);
+        Assert.Matches("/json/jingxuan/\\d+/\" target=\"_blank\">首页专题</a>", page);
+        Assert.Contains("<div class=\"header\" data-skin=\"User/skin/default\">", page);
+    }
+
+    /// <summary>
+    /// 商品页按 keyid=siteid=参数 找商品，最新商品取同一 siteid 下的，这里两件商品都用第一件的 KeyID 作 siteid
+    /// </summary>
+    static int Product(string host, string name, double price, int siteid)
+    {
+        Site.Sql("insert into dorvitra_taoke_Product (siteid, sitedomain, siteapi, ProductName, ProductUrl, ProductPic, ProductPrice) values (@s, @h, @h, @n, 'https://detail.tmall.example/item.htm', 'img.example/p.jpg', @p)",
+            "@s", siteid, "@h", host, "@n", name, "@p", price);
+        int key = Convert.ToInt32(Site.Scalar("select max(KeyID) from dorvitra_taoke_Product where sitedomain=@h", "@h", host));
+        if (siteid == 0) Site.Sql("update dorvitra_taoke_Product set siteid=KeyID where KeyID=@k", "@k", key);
+        return key;
+    }
+
+    static string ProductPage(string host, string name, double price, out int key, out int other)
+    {
+        Clear(host, "dorvitra_taoke_Site", "SiteUrl", "dorvitra_taoke_Product", "sitedomain");
+        Site.Sql("insert into dorvitra_taoke_Site (SiteUrl, Skin) values (@h, 'default')", "@h", host);
+        key = Product(host, name, price, 0);
+        other = Product(host, "同站另一件商品", 10, key);
+        return Page(host, "/index.aspx?keyid=" + key);
+    }
+
+    [Fact]
+    public void ProductPageShowsTheProductAndTheHostsLatestProducts()
+    {
+        string page = ProductPage("product.test", "测试商品甲", 89.9, out int key, out int other);
+        Assert.Contains("<title>测试商品甲</title>", page);
+        Assert.Contains("/go.aspx?pid=" + key + "\" target=\"_blank\">测试商品甲</a></div>", page);
+        Assert.Contains("￥89.9</div>", page);
+        Assert.Contains("<div class=\"jumbotron productbg\">", page);
+        Assert.Contains("/go.aspx?pid=" + other + "\" target=\"_blank\">同站另一件商品</a></h3><h4>￥10</h4>", page);
+    }
+
+    [Fact]
+    public void ProductNamesGetTheSynonymsOfWebset()
+    {
+        string page = ProductPage("synonym.test", "包邮正品T恤", 20, out _, out _);
+        Assert.Contains("<title>包邮正品T恤</title>", page);
+        Assert.Contains("target=\"_blank\">免运费品牌正品T恤</a></div>", page);
+    }
+
+    static void ListSite(string host, string kindTitle)
+    {
+        Clear(host, "ao_site", "siteurl", "ao_tag", "tkname", "ao_tags", "tkname", "ao_item", "tkname", "taoke_kind", "host");
+        Site.Sql("insert into ao_site (siteurl, skin) values (@h, 'skin/default')", "@h", host);
+        Site.Sql("insert into taoke_kind (host, fatherid, px, itemid, title, link, img1, zkprice, coupon_amount) values (@h, 7, 1, 'k1', @t, '', 'k1.jpg', 12.5, '3')", "@h", host, "@t", kindTitle);
+    }
+
+    [Fact]
+    public void CategoryPageShowsItsTitleItemLinksAndKinds()
+    {
+        const string h = "father.test";
+        ListSite(h, "分类下的商品");
+        Site.Sql("insert into ao_tag (siteid, tkname, tagname, keywords, description) values (7, @h, '测试分类', '分类词', '分类说明')", "@h", h);
+        Site.Sql("insert into ao_item (tkname, type, itmegs, tagname) values (@h, 7, 'fitem', '分类标签')", "@h", h);
+        string page = Page(h, "/father.aspx?id=7");
+        Assert.Contains("<title>测试分类</title>", page);
+        Assert.Contains("<meta name=\"description\" content=\"分类说明\" />", page);
+        Assert.Contains("/freelist/?tag=fitem\">分类标签</a>", page);
+        Assert.Contains("<strong>分类下的商品</strong></a><span><em>12.5</em></span>", page);
+    }
+
+    [Fact]
+    public void TagPageShowsItsTitleItemLinksAndKinds()
+    {
+        const string h = "tag.test";
+        ListSite(h, "标签下的商品");
+        Site.Sql("insert into ao_tags (siteid, tkname, name, tagname, keywords) values (5, @h, '测试标签', 'tagitem', '标签词')", "@h", h);
+        Site.Sql("insert into ao_item (tkname, itmegs, tag, name, isview) values (@h, 'tagitem', 'tagitem', '标签项目', 1)", "@h", h);
+        string page = Page(h, "/tag.aspx?tag=5");
+        Assert.Contains("<title>测试标签</title>", page);
+        Assert.Contains("/freelist/?tag=tagitem\">标签项目</a>", page);
+        Assert.Contains("<strong>标签下的商品</strong>", page);
+    }
+
+    [Fact]
+    public void SearchPageLogsTheKeywordByWhetherItNamesAListedSite()
+    {
+        const string h = "search.test";
+        Clear(h, "tb_taoquan_searchkey", "outwebid", "tb_taoquan_searchkey", "outwebname", "tb_taoquan_webrights", "webname");
+        Site.Sql("insert into tb_taoquan_webrights (webname, skinname) values (@h, 'default')", "@h", h);
+        Site.Sql("delete from tb_taoquan_web where weburl='listed-site.example'");
+        Site.Sql("insert into tb_taoquan_web (webname, weburl) values ('收录站', 'listed-site.example')");
+        Page(h, "/sousuo.aspx?key=listed-site.example");
+        Page(h, "/sousuo.aspx?key=" + WebUtility.UrlEncode("普通搜索词"));
+        Assert.Equal(1, Convert.ToInt32(Site.Scalar("select count(*) from tb_taoquan_searchkey where webname='listed-site.example' and outwebid=@h and outwebname is null", "@h", h)));
+        Assert.Equal(1, Convert.ToInt32(Site.Scalar("select count(*) from tb_taoquan_searchkey where webname='普通搜索词' and outwebname=@h and inwebid='0' and outwebid is null", "@h", h)));
+    }
+
+    [Fact]
+    public void SitemapHasOneUrlPerRowOfEachSource()
+    {
+        const string h = "map.test";
+        Clear(h, "Tcat", "webhost", "Thotsy", "webhost", "Ttopwl", "webhost");
+        Site.Sql("insert into Tcat (webhost, Anewn, listShow) values (@h, 'a', 1), (@h, 'b', 1), (@h, 'c', 0)", "@h", h);
+        Site.Sql("insert into Thotsy (webhost, handles, catname) values (@h, 'maphot1', ''), (@h, 'maphot2', '')", "@h", h);
+        Site.Sql("insert into Ttopwl (webhost, handles) values (@h, 'maptuan')", "@h", h);
+        string[] locs = XDocument.Parse(Page(h, "/sitemap.aspx")).Descendants().Where(e => e.Name.LocalName == "loc").Select(e => e.Value).ToArray();
+        Func<string, int> count = prefix => locs.Count(l => l.StartsWith("http://" + h + "/" + prefix));
+        Assert.Equal(2, count("sear-"));
+        Assert.Equal(2, count("t-maphot"));
+        Assert.Equal(2, count("supper-maphot"));
+        Assert.Equal(1, count("tuan-maptuan.html"));
+    }
+
+    static string Location(string path, string userAgent)
+    {
+        using (HttpWebResponse response = Site.Send("mobile.test", path, null, null, userAgent))
+        {
+            return response.Headers["Location"];
+        }
+    }
+
+    [Fact]
+    public void MobileAgentsAreRedirectedAsTheCodeSays()
+    {
+        const string iphone = "Mozilla/5.0 (iPhone; CPU iPhone OS 17_0 like Mac OS X) Mobile/15E148";
+        const string android = "Mozilla/5.0 (Linux; Android 14; Pixel 8) Mobile";
+        Assert.Equal("/mb/", Location("/default.aspx", iphone));
+        Assert.Equal("/m/", Location("/index.aspx?keyid=1", android));
+        Assert.Equal("https://tb.taolion.com/free/", Location("/father.aspx?id=1", android));
+        Assert.Null(Location("/default.aspx", Desktop));
+    }
+}
