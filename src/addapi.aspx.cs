@@ -84,7 +84,7 @@ public partial class admin_addapi : System.Web.UI.Page
                 int coupon_remain_count = 100;
                 string linkaddress = Clean.Encode(stu.Tables["tbk_item"].Rows[i1]["end_time"].ToString());
                 SqlCommand cmd1 = new SqlCommand("select Count(title) from ec_taokeitem where title=@title", conn.conn);
-                cmd1.Parameters.AddWithValue("@title", linkaddress);
+                cmd1.Parameters.AddWithValue("@title", title);
                 int result = Convert.ToInt32(cmd1.ExecuteScalar());
                 if (result == 0)
                 {
@@ -169,7 +169,7 @@ public partial class admin_addapi : System.Web.UI.Page
             conn.dr.Close();
             conn.ConnClose();
         }
-        conn.Drop(classfather1, "select * from bigclass where (PATINDEX('%" + siteurl1 + "%', siteurl)>=1 or siteurl='') order by ordernumber desc,id asc", "DataTextField='bigclass'", "DataValueField='id'");
+        conn.Drop(classfather1, "select * from bigclass where (PATINDEX('%" + siteurl1 + "%', siteurl)>=1 or siteurl='') order by ordernumber desc,id asc", "bigclass", "id");
         classid1.Items.Insert(0, new ListItem("--有关联区域--", ""));
         classid1.Items.FindByValue("").Selected = true;
     }
@@ -183,7 +183,7 @@ public partial class admin_addapi : System.Web.UI.Page
         else
         {
             int classfather = Convert.ToInt32(Clean.Encode(classfather1.SelectedValue.ToString()));
-            conn.Drop(classid1, "select * from smallclass where (PATINDEX('%" + classfather + "%', bigorderid)>=1 or bigorderid='') order by ordernumber desc,id asc", "DataTextField='smallclass'", "DataValueField='id'");
+            conn.Drop(classid1, "select * from smallclass where (PATINDEX('%" + classfather + "%', bigorderid)>=1 or bigorderid='') order by ordernumber desc,id asc", "smallclass", "id");
         }
     }
 }

@@ -50,7 +50,7 @@ public partial class admin_addclass : System.Web.UI.Page
         }
         else
         {
-            if (post.Upload(File1, message) == "error！")
+            if (post.Upload(File1, message) == "")
             {
                 return;
             }

@@ -60,7 +60,7 @@ public partial class admin_addsite : System.Web.UI.Page
         }
         else
         {
-            if (post.Upload(File1, message) == "error！")
+            if (post.Upload(File1, message) == "")
             {
                 return;
             }

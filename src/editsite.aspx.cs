@@ -78,7 +78,7 @@ public partial class admin_editsite : System.Web.UI.Page
         }
         else
         {
-            if (Upfile.Upload(File1, message) == "no")
+            if (Upfile.Upload(File1, message) == "")
             {
                 return;
             }
