@@ -20,6 +20,7 @@ while IFS= read -r line; do
   echo "$line"
   case $line in *listening*) break ;; esac
 done <"$fifo"
+kill -0 "${pids[0]}" 2>/dev/null || { echo "SQL Server 替身没有启动"; exit 1; }
 cat "$fifo" &
 unset DISPLAY
 fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9000 &

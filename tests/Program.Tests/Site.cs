@@ -40,9 +40,13 @@ public class SiteFixture : IDisposable
                 Site.Get("localhost", "/404.aspx");
                 return;
             }
-            catch (WebException)
+            catch (WebException) when (!process.HasExited)
             {
                 Thread.Sleep(500);
+            }
+            catch (WebException)
+            {
+                break;
             }
         }
         Dispose();
