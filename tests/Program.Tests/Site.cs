@@ -75,19 +75,15 @@ public static class Site
 
     public static int Sql(string sql, params object[] nameValues)
     {
-        using (SqlConnection conn = new SqlConnection(ConnectionString))
-        {
-            conn.Open();
-            SqlCommand cmd = new SqlCommand(sql, conn);
-            for (int i = 0; i < nameValues.Length; i += 2)
-            {
-                cmd.Parameters.AddWithValue((string)nameValues[i], nameValues[i + 1]);
-            }
-            return cmd.ExecuteNonQuery();
-        }
+        return Run(sql, nameValues, cmd => cmd.ExecuteNonQuery());
     }
 
     public static object Scalar(string sql, params object[] nameValues)
+    {
+        return Run(sql, nameValues, cmd => cmd.ExecuteScalar());
+    }
+
+    static T Run<T>(string sql, object[] nameValues, Func<SqlCommand, T> execute)
     {
         using (SqlConnection conn = new SqlConnection(ConnectionString))
         {
@@ -97,7 +93,7 @@ public static class Site
             {
                 cmd.Parameters.AddWithValue((string)nameValues[i], nameValues[i + 1]);
             }
-            return cmd.ExecuteScalar();
+            return execute(cmd);
         }
     }
 
