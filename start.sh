@@ -13,15 +13,14 @@ pids=()
 stop() { kill "${pids[@]}" 2>/dev/null; wait 2>/dev/null; }
 trap 'stop; exit 0' INT TERM
 trap stop EXIT
-fifo=$(mktemp -u); mkfifo "$fifo"
-dotnet stubs/SqlServer/bin/SqlServer.dll "$db" 1433 src/App_Data/taoke.sql src/App_Data/sample.sql >"$fifo" 2>&1 &
+log=$(mktemp)
+dotnet stubs/SqlServer/bin/SqlServer.dll "$db" 1433 src/App_Data/taoke.sql src/App_Data/sample.sql >"$log" 2>&1 &
 pids+=($!)
-while IFS= read -r line; do
-  echo "$line"
-  case $line in *listening*) break ;; esac
-done <"$fifo"
-kill -0 "${pids[0]}" 2>/dev/null || { echo "SQL Server 替身没有启动"; exit 1; }
-cat "$fifo" &
+until grep -q listening "$log"; do
+  kill -0 "${pids[0]}" 2>/dev/null || { cat "$log"; echo "SQL Server 替身没有启动"; exit 1; }
+  sleep 0.2
+done
+echo "SQL Server 替身：127.0.0.1:1433，库 $db，输出在 $log"
 unset DISPLAY
 fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9000 &
 pids+=($!)
