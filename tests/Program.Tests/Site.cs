@@ -19,38 +19,38 @@ public class SiteFixture : IDisposable
     public SiteFixture()
     {
         // 网站已经在运行（比如用 README 的命令启动的）就直接用它：测试的数据都在自己的主机名下
-        try
-        {
-            Site.Get("localhost", "/404.aspx");
-            return;
-        }
-        catch (WebException)
-        {
-        }
+        if (Answers()) return;
         string root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
         ProcessStartInfo info = new ProcessStartInfo("bash", "start.sh --no-build");
         info.WorkingDirectory = root;
         info.UseShellExecute = false;
         info.EnvironmentVariables["DB"] = Path.Combine(Path.GetTempPath(), "taoke-test-" + Guid.NewGuid().ToString("N") + ".db");
         process = Process.Start(info);
-        for (int i = 0; i < 240; i++)
+        for (int i = 0; i < 240 && !process.HasExited; i++)
         {
-            try
-            {
-                Site.Get("localhost", "/404.aspx");
-                return;
-            }
-            catch (WebException) when (!process.HasExited)
-            {
-                Thread.Sleep(500);
-            }
-            catch (WebException)
-            {
-                break;
-            }
+            if (Answers()) return;
+            Thread.Sleep(500);
         }
         Dispose();
         throw new Exception("网站没有启动");
+    }
+
+    /// <summary>
+    /// 网站是否已能应答：nginx 先起来时，fastcgi-mono-server4 还没监听的那段时间它答 502，这时网站还没起来
+    /// </summary>
+    static bool Answers()
+    {
+        try
+        {
+            using (HttpWebResponse response = Site.Send("localhost", "/404.aspx"))
+            {
+                return response.StatusCode != HttpStatusCode.BadGateway;
+            }
+        }
+        catch (WebException)
+        {
+            return false;
+        }
     }
 
     public void Dispose()
