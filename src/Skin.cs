@@ -25,7 +25,7 @@ public class Skin
     private static SqlDataReader ReadSkin(Conn conn)
     {
         conn.ConnOpen();
-        SqlCommand cmd = new SqlCommand("select skin from webconm where webewm=@webewm", conn.conn);
+        SqlCommand cmd = new SqlCommand("select skin,photo,touxian,icp from webconm where webewm=@webewm", conn.conn);
         cmd.Parameters.AddWithValue("@webewm", HttpContext.Current.Request.Url.Host);
         return cmd.ExecuteReader();
     }

@@ -3,7 +3,7 @@
 
 -- Skin.cs：User/skin/<skin>/skin.xml，故 skin 为 default
 insert into [webconm] (webewm, skin, photo, touxian, icp) values
-('localhost', 'default', '', '', '粤ICP备00000000号');
+('localhost', 'default', '', 'https://img.taoke.example/touxian.jpg', '粤ICP备00000000号');
 
 insert into [webdhlei] (fuid, xuhao, url) values
 (0, 1, 'sitemap.aspx'),

@@ -45,6 +45,23 @@ public class PublicPagesTests
         Assert.Contains("<div class=\"header\" data-skin=\"User/skin/default\">", page);
     }
 
+    [Fact]
+    public void SkinHeaderShowsPhotoElseTouxianAndFooterShowsIcp()
+    {
+        string[,] hosts = { { "skinphoto.test", "/photo.jpg", "/touxian1.jpg", "/photo.jpg" }, { "skintouxian.test", "", "/touxian2.jpg", "/touxian2.jpg" } };
+        for (int i = 0; i < 2; i++)
+        {
+            string h = hosts[i, 0];
+            Clear(h, "Tsites", "webhost", "webconm", "webewm");
+            Site.Sql("insert into Tsites (webhost, titles, skin) values (@h, '皮肤测试', 'default')", "@h", h);
+            Site.Sql("insert into webconm (webewm, skin, photo, touxian, icp) values (@h, 'default', @p, @t, @i)", "@h", h, "@p", hosts[i, 1], "@t", hosts[i, 2], "@i", "备案" + h);
+            string page = Page(h, "/");
+            Assert.Contains("<img src=\"" + hosts[i, 3] + "\" alt=\"\" />", page);
+            Assert.Contains("<p>备案" + h + "</p>", page);
+            Assert.DoesNotContain("{$", page);
+        }
+    }
+
     /// <summary>
     /// 商品页按 keyid=siteid=参数 找商品，最新商品取同一 siteid 下的，这里两件商品都用第一件的 KeyID 作 siteid
     /// </summary>
