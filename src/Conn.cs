@@ -103,10 +103,11 @@ public class Conn
         return dr;
     }
     [ MethodImpl(MethodImplOptions.NoInlining) ]
-    public DataSet Xiandatads(string strcmd)
+    public DataSet Xiandatads(string strcmd, params SqlParameter[] parameters)
     {
         this.ConnOpen();
         comm = new SqlCommand(strcmd, conn);
+        comm.Parameters.AddRange(parameters);
         da = new SqlDataAdapter();
         da.SelectCommand = comm;
         ds = new DataSet();
@@ -237,13 +238,13 @@ public class Conn
     }
 
     [ MethodImpl(MethodImplOptions.NoInlining) ]
-    public void Search(Repeater Repeater1, Label fenye, string sql, string keywords, string word, int page)
+    public void Search(Repeater Repeater1, Label fenye, string sql, string keywords, string word, int page, params SqlParameter[] parameters)
     {
         keywords = HttpUtility.HtmlAttributeEncode(keywords);
         Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
         AppSettingsSection AppConfig = config.AppSettings;
         PagedDataSource pds = new PagedDataSource();
-        ds = this.Xiandatads(sql);
+        ds = this.Xiandatads(sql, parameters);
         pds.DataSource = ds.Tables[0].DefaultView;
         pds.AllowPaging = true;
         pds.PageSize = Convert.ToInt32(AppConfig.Settings[Locs.Get(4896)].Value);

@@ -38,30 +38,30 @@ public partial class skin_default_keywords : System.Web.UI.UserControl
             // The key query value must be present; a missing key throws here.
             string title = Server.UrlDecode(Clean.Encode(Request.QueryString["key"].ToString()));
             string logic = "";
-            // Every setting value, including unrecognised ones, builds the same search URL
-            // starting at page 1.
+            // Every setting value, including unrecognised ones, gives the same query: this host's
+            // products whose ntitle contains the keyword.
             switch (setsa.Settings["xinxi_cunchufangshi"].Value)
             {
                 case "ntitle":
-                    logic = "search.example/sousuo.aspx?key=" + title + "&page=1&";
+                    logic = "select * from [goods] where ntitle like '%' + @key + '%' and host=@host";
                     break;
                 case "index":
-                    logic = "search.example/sousuo.aspx?key=" + title + "&page=1&";
+                    logic = "select * from [goods] where ntitle like '%' + @key + '%' and host=@host";
                     break;
                 case "title":
-                    logic = "search.example/sousuo.aspx?key=" + title + "&page=1&";
+                    logic = "select * from [goods] where ntitle like '%' + @key + '%' and host=@host";
                     break;
                 case "Baidutitle":
-                    logic = "search.example/sousuo.aspx?key=" + title + "&page=1&";
+                    logic = "select * from [goods] where ntitle like '%' + @key + '%' and host=@host";
                     break;
                 case "Shorttitle":
-                    logic = "search.example/sousuo.aspx?key=" + title + "&page=1&";
+                    logic = "select * from [goods] where ntitle like '%' + @key + '%' and host=@host";
                     break;
                 default:
-                    logic = "search.example/sousuo.aspx?key=" + title + "&page=1&";
+                    logic = "select * from [goods] where ntitle like '%' + @key + '%' and host=@host";
                     break;
             }
-            s.Search(Repeater1, fenye, logic, title, "", page);
+            s.Search(Repeater1, fenye, logic, title, "", page, new SqlParameter("@key", title), new SqlParameter("@host", Request.Url.Host));
 
             SqlConnection con;
             con = new SqlConnection(ConfigHelper.GetConfigString("ConnectionString"));

@@ -38,6 +38,12 @@ insert into [dorvitra_taoke_Product] (siteid, sitedomain, siteapi, ProductName, 
 (1, 'localhost', 'localhost', '高腰百褶半身裙', 'https://item.taobao.com/item.htm?id=1002', 'https://img.taoke.example/p/1002.jpg', 59),
 (1, 'localhost', 'localhost', '男士透气运动鞋', 'https://detail.tmall.example/item.htm?id=1003', 'img.taoke.example/p/1003.jpg', 129.5);
 
+-- 搜索结果 sousuo.aspx?key=连衣裙：Cover 含 26ymd 的显示领券金额，其余显示到手价
+insert into [goods] (host, ProductId, Cover, ntitle, Money, CouponAmount, SubsidyAmount, Commission, SupplyCost) values
+('localhost', '2001', 'https://img.taoke.example/26ymd/2001.jpg', '夏季新款雪纺连衣裙', 99, 20, 5, 30, 69),
+('localhost', '2002', 'https://img.taoke.example/p/2002.jpg', '法式碎花连衣裙', 129, 30, 10, 20, 85),
+('localhost', '2003', 'https://img.taoke.example/p/2003.jpg', '男士透气运动鞋', 129.5, 20, 0, 10, 90);
+
 -- 分类页 father.aspx?id=1、标签页 tag.aspx?tag=1：载入 "/" + skin + "/index.ascx"，故 skin 为 skin/default
 insert into [ao_site] (siteurl, website, pid, appkey, skin) values
 ('localhost', '淘客导购', 'mm_10000000_20000000_30000000', '23456789', 'skin/default');

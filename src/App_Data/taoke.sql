@@ -79,6 +79,20 @@ create table [dorvitra_taoke_Product] (
   ProductPrice float default 0
 );
 
+-- 用途：keywords.ascx.cs（搜索结果：本主机 ntitle 含关键词的商品）
+create table [goods] (
+  id int identity(1,1) primary key,
+  host nvarchar(255),
+  ProductId nvarchar(50),
+  Cover nvarchar(255),
+  ntitle nvarchar(255),
+  Money float default 0,
+  CouponAmount float default 0,
+  SubsidyAmount float default 0,
+  Commission float default 0,
+  SupplyCost float default 0
+);
+
 -- 用途：father.aspx.cs、tag.aspx.cs（站点设置与皮肤）
 create table [ao_site] (
   id int identity(1,1) primary key,

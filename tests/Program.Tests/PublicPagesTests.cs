@@ -151,6 +151,24 @@ public class PublicPagesTests
     }
 
     [Fact]
+    public void SearchPageListsTheHostsMatchingGoodsInTheirLayouts()
+    {
+        const string h = "goods.test";
+        Clear(h, "tb_taoquan_webrights", "webname", "goods", "host");
+        Clear("goods-other.test", "goods", "host");
+        Site.Sql("insert into tb_taoquan_webrights (webname, skinname) values (@h, 'default')", "@h", h);
+        Site.Sql("insert into goods (host, ProductId, Cover, ntitle, Money, CouponAmount, SubsidyAmount, Commission, SupplyCost) values " +
+            "(@h, 'g1', 'c/26ymd/g1.jpg', '领券搜索裙', 99, 20, 5, 30, 60), (@h, 'g2', 'c/g2.jpg', '到手搜索裙', 99, 20, 5, 30, 60), " +
+            "(@h, 'g3', 'c/g3.jpg', '不相干的鞋', 10, 1, 1, 10, 5), ('goods-other.test', 'g4', 'c/g4.jpg', '别站搜索裙', 10, 1, 1, 10, 5)", "@h", h);
+        string page = Page(h, "/sousuo.aspx?key=" + WebUtility.UrlEncode("搜索裙"));
+        Assert.Contains("GoodsID=g1\" target=\"_blank\" class=\"amount btn-quan\">领<span>6元</span>", page);
+        Assert.Contains("GoodsID=g2\" target=\"_blank\">到手搜索裙</a><span class=\"conp btn-quan\">到手价¥<font>74.0</font>", page);
+        Assert.DoesNotContain("GoodsID=g3", page);
+        Assert.DoesNotContain("GoodsID=g4", page);
+        Assert.Matches("<ul class=\"keywords\"><li><a href=\"/sousuo.aspx\\?key=[^\"]+\" target=\"_blank\">优惠(\\d+)元的通用幼教平台\\1</a></li>", page);
+    }
+
+    [Fact]
     public void SitemapHasOneUrlPerRowOfEachSource()
     {
         const string h = "map.test";
