@@ -94,11 +94,11 @@ public class Clean
 
             str = str.Replace("&ldquo;;", "&ldquo;");
             str = str.Replace("&rdquo;;", "&rdquo;");
+            str = str.Replace("<p>", "");
+            str = str.Replace("</p>", "");
             str = str.Replace("<", "&lt;");
             str = str.Replace(">", "&gt;");
 
-            str = str.Replace("<p>", "");
-            str = str.Replace("</p>", "");
             str = str.Replace("&lt;", "");
             str = str.Replace("&gt;", "");
             str = str.Replace("&amp;nbsp;", "");
@@ -115,11 +115,11 @@ public class Clean
             str = str.Replace("&#39;", "&rsquo;");
             str = str.Replace("&ldquo;;", "&ldquo;");
             str = str.Replace("&rdquo;;", "&rdquo;");
+            str = str.Replace("<p>", "");
+            str = str.Replace("</p>", "");
             str = str.Replace("<", "&lt;");
             str = str.Replace(">", "&gt;");
 
-            str = str.Replace("<p>", "");
-            str = str.Replace("</p>", "");
             str = str.Replace("&lt;", "");
             str = str.Replace("&gt;", "");
             str = str.Replace("&amp;nbsp;", "");
@@ -192,9 +192,9 @@ public class Clean
             while (index < content.Length)
             {
                 string character = content.Substring(index, 1);
-                if (character == "<")
+                if (character == "<" && content.IndexOf(">", index) > -1)
                 {
-                    string sHTMLLabel = content.Substring(index + 1, 3).ToLower();
+                    string sHTMLLabel = content.Substring(index + 1, Math.Min(3, content.Length - index - 1)).ToLower();
                     if (sHTMLLabel.IndexOf("br") == 0 && sHTMLLabel.IndexOf("img") != 0)
                         tagEnd = content.IndexOf(">", index) + 1;
                     else if (sHTMLLabel.IndexOf("img") == 0 && sHTMLLabel.IndexOf("/img") != 0)
@@ -371,13 +371,13 @@ public class Clean
 
                     do
                     {
-                        last_Start = str_Out.LastIndexOf("<", last_Start - 1, last_Start - t);
+                        last_Start = last_Start > t ? str_Out.LastIndexOf("<", last_Start - 1, last_Start - t) : -1;
                     } while (last_Start != -1 && str_Out.Substring(last_Start + 1, 1) == "/");
 
-                    last_Go = str_Out.LastIndexOf(">", poss_Now - 1, poss_Now - t);
+                    last_Go = poss_Now > t ? str_Out.LastIndexOf(">", poss_Now - 1, poss_Now - t) : -1;
                     if (last_Start <= last_Go) //在标签外找到要替换的字符
                     {
-                        last_Start = str_Out.LastIndexOf("<", poss_Now - 1, poss_Now - t);
+                        last_Start = poss_Now > t ? str_Out.LastIndexOf("<", poss_Now - 1, poss_Now - t) : -1;
                         if (last_Start != -1 && str_Out.Substring(last_Start + 1, 1) != "/")
                         {
                             if ((str_Out.Substring(last_Start + 1, 1) == "a" || str_Out.Substring(last_Start + 3, 3) == "img")) //这里的字符串是增长的
@@ -396,7 +396,7 @@ public class Clean
                         }
                         else
                         {
-                            last_Go = str_Out.LastIndexOf(">", poss_Now - 1, poss_Now - t);
+                            last_Go = poss_Now > t ? str_Out.LastIndexOf(">", poss_Now - 1, poss_Now - t) : -1;
                             if (last_Go != -1)
                             {
                                 if (str_Out.Substring((str_Out.IndexOf('<', t) + 1), 2) == "h3")
@@ -446,7 +446,8 @@ public class Clean
             string[] arrList = listRoomNumber.Split('|');
             for (int i = 0; i < arrList.Length; i++)
             {
-                if (output.IndexOf(arrList[i]) > -1)
+                // 整词匹配：没有 / 的 m、tv 等不再匹配 .com 这样的一部分
+                if (Regex.IsMatch(output, @"\b" + Regex.Escape(arrList[i]) + (arrList[i].EndsWith("/") ? "" : @"\b")))
                 {
                     return false;
                 }

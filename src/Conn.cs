@@ -1,5 +1,6 @@
 using System;
 using System.Web;
+using System.Web.Security;
 using System.Data;
 using System.Data.SqlClient;
 using System.Web.UI;
@@ -55,31 +56,63 @@ public class Conn
     public void Cmd(string strcmd)
     {
         this.ConnOpen();
-        comm = new SqlCommand(strcmd, conn);
-        comm.ExecuteNonQuery();
-        this.ConnClose();
+        try
+        {
+            comm = new SqlCommand(strcmd, conn);
+            comm.ExecuteNonQuery();
+        }
+        finally
+        {
+            this.ConnClose();
+        }
     }
     [ MethodImpl(MethodImplOptions.NoInlining) ]
     public int Cmdid(string strcmd)
     {
         this.ConnOpen();
-        comm = new SqlCommand(strcmd, conn);
-        comm.ExecuteNonQuery();
-        comm1 = new SqlCommand(Locs.Get(17570), conn);
-        int id = Convert.ToInt32(comm1.ExecuteScalar());
-        this.ConnClose();
-        return id;
+        try
+        {
+            comm = new SqlCommand(strcmd, conn);
+            comm.ExecuteNonQuery();
+            comm1 = new SqlCommand(Locs.Get(17570), conn);
+            return Convert.ToInt32(comm1.ExecuteScalar());
+        }
+        finally
+        {
+            this.ConnClose();
+        }
     }
 
     [ MethodImpl(MethodImplOptions.NoInlining) ]
     public int Countadmin(string adminuser)
     {
         this.ConnOpen();
-        string safeuser = adminuser == null ? null : adminuser.Replace("'", "''");
-        comm = new SqlCommand(Locs.Get(17630) + safeuser + Locs.Get(1736), conn);
-        int ncountzpg = Convert.ToInt32(comm.ExecuteScalar());
-        this.ConnClose();
-        return ncountzpg;
+        try
+        {
+            string safeuser = adminuser == null ? null : adminuser.Replace("'", "''");
+            comm = new SqlCommand(Locs.Get(17630) + safeuser + Locs.Get(1736), conn);
+            return Convert.ToInt32(comm.ExecuteScalar());
+        }
+        finally
+        {
+            this.ConnClose();
+        }
+    }
+    /// <summary>
+    /// 登录 cookie 里签过名的管理员名；没有 cookie 或 cookie 不是登录页签发的时为 null。
+    /// 和原来一样，登录在关闭浏览器前一直有效，票据的过期时间不看
+    /// </summary>
+    public static string Adminuser(HttpCookie cookie)
+    {
+        try
+        {
+            FormsAuthenticationTicket ticket = FormsAuthentication.Decrypt(cookie.Value);
+            return ticket == null ? null : ticket.Name;
+        }
+        catch
+        {
+            return null;
+        }
     }
     [ MethodImpl(MethodImplOptions.NoInlining) ]
     public void Drop(DropDownList DropDownList1, string strsql, string strtext, string strword)
@@ -106,13 +139,19 @@ public class Conn
     public DataSet Xiandatads(string strcmd, params SqlParameter[] parameters)
     {
         this.ConnOpen();
-        comm = new SqlCommand(strcmd, conn);
-        comm.Parameters.AddRange(parameters);
-        da = new SqlDataAdapter();
-        da.SelectCommand = comm;
-        ds = new DataSet();
-        da.Fill(ds);
-        this.ConnClose();
+        try
+        {
+            comm = new SqlCommand(strcmd, conn);
+            comm.Parameters.AddRange(parameters);
+            da = new SqlDataAdapter();
+            da.SelectCommand = comm;
+            ds = new DataSet();
+            da.Fill(ds);
+        }
+        finally
+        {
+            this.ConnClose();
+        }
         return ds;
     }
 
@@ -121,20 +160,26 @@ public class Conn
     public int Count(string strcmd)
     {
         this.ConnOpen();
-        comm = new SqlCommand(strcmd, conn);
-        int count = Convert.ToInt32(comm.ExecuteScalar());
-        comm.Dispose();
-        this.ConnClose();
-        conn.Dispose();
-        return count;
+        try
+        {
+            comm = new SqlCommand(strcmd, conn);
+            int count = Convert.ToInt32(comm.ExecuteScalar());
+            comm.Dispose();
+            return count;
+        }
+        finally
+        {
+            this.ConnClose();
+            conn.Dispose();
+        }
     }
 
 
     [ MethodImpl(MethodImplOptions.NoInlining) ]
-    public void Rdata(Repeater Repeater1, Label fenye, string message, string sql, string url)
+    public void Rdata(Repeater Repeater1, Label fenye, string message, string sql, string url, params SqlParameter[] parameters)
     {
         PagedDataSource pds = new PagedDataSource();
-        ds = this.Xiandatads("select * from " + message + " " + sql);
+        ds = this.Xiandatads("select * from " + message + " " + sql, parameters);
         pds.DataSource = ds.Tables[0].DefaultView;
         pds.AllowPaging = true;
         pds.PageSize = 10;
@@ -154,6 +199,7 @@ public class Conn
         {
             curpage = 1;
         }
+        curpage = Math.Max(1, Math.Min(curpage, pds.PageCount));
         pds.CurrentPageIndex = curpage - 1;
         int totalpagecount = pds.DataSourceCount;               //总记录数
         int pagesize = pds.PageSize;                            //分页大小
@@ -198,6 +244,7 @@ public class Conn
                 page = 1;
             }
         }
+        page = Math.Max(1, Math.Min(page, pds.PageCount));
         pds.CurrentPageIndex = page - 1;
         int totalpagecount = pds.DataSourceCount;               //总记录数
         int pagesize = pds.PageSize;                            //分页大小
@@ -215,7 +262,7 @@ public class Conn
         int max = page + 4 > pagecount ? pagecount : page + 4;
         if (min > 1)
         {
-            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + url + Locs.Get(18024) + page + Locs.Get(18030);
+            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + url + Locs.Get(18024) + 1 + Locs.Get(18030);
         }
         for (int i = min; i < max + 1; i++)
         {
@@ -259,6 +306,7 @@ public class Conn
                 page = 1;
             }
         }
+        page = Math.Max(1, Math.Min(page, pds.PageCount));
         pds.CurrentPageIndex = page - 1;
         int totalpagecount = pds.DataSourceCount;               //总记录数
         int pagesize = pds.PageSize;                            //分页大小
@@ -318,6 +366,7 @@ public class Conn
                 page = 1;
             }
         }
+        page = Math.Max(1, Math.Min(page, pds.PageCount));
         pds.CurrentPageIndex = page - 1;
         int totalpagecount = pds.DataSourceCount;               //总记录数
         int pagesize = pds.PageSize;                            //分页大小
@@ -377,6 +426,7 @@ public class Conn
                 page = 1;
             }
         }
+        page = Math.Max(1, Math.Min(page, pds.PageCount));
         pds.CurrentPageIndex = page - 1;
         int totalpagecount = pds.DataSourceCount;               //总记录数
         int pagesize = pds.PageSize;                            //分页大小
@@ -437,6 +487,7 @@ public class Conn
                 page = 1;
             }
         }
+        page = Math.Max(1, Math.Min(page, pds.PageCount));
         pds.CurrentPageIndex = page - 1;
         int totalpagecount = pds.DataSourceCount;               //总记录数
         int pagesize = pds.PageSize;                            //分页大小

@@ -117,11 +117,19 @@ public class List
     public void Listsite(DropDownList DropDownList1, string sql)
     {
         dbconn.ConnOpen();
-        dbconn.comm = new SqlCommand(sql, dbconn.conn);
-        dbconn.da = new SqlDataAdapter();
-        dbconn.da.SelectCommand = dbconn.comm;
-        dbconn.ds = new DataSet();
-        dbconn.da.Fill(dbconn.ds, "newsdata");
+        try
+        {
+            dbconn.comm = new SqlCommand(sql, dbconn.conn);
+            dbconn.da = new SqlDataAdapter();
+            dbconn.da.SelectCommand = dbconn.comm;
+            dbconn.ds = new DataSet();
+            dbconn.da.Fill(dbconn.ds, "newsdata");
+        }
+        finally
+        {
+            // 查询完就关闭：下面每行的 Count 各自打开、关闭连接，会换掉 dbconn.conn
+            dbconn.ConnClose();
+        }
         // Each row goes in at index i, so query order is kept. The placeholder inserted later at 0
         // shifts them all down by one.
         for (int i = 0; i < dbconn.ds.Tables["newsdata"].Rows.Count; i++)
@@ -135,7 +143,6 @@ public class List
         }
         DropDownList1.Items.Insert(0, new ListItem("請選擇", "0"));
         DropDownList1.Items.FindByValue("0").Selected = true;
-        dbconn.ConnClose();
     }
     /// <summary>
     /// 清单--分类
@@ -146,11 +153,19 @@ public class List
     {
         // This builds the same list as Listsite.
         dbconn.ConnOpen();
-        dbconn.comm = new SqlCommand(sql, dbconn.conn);
-        dbconn.da = new SqlDataAdapter();
-        dbconn.da.SelectCommand = dbconn.comm;
-        dbconn.ds = new DataSet();
-        dbconn.da.Fill(dbconn.ds, "newsdata");
+        try
+        {
+            dbconn.comm = new SqlCommand(sql, dbconn.conn);
+            dbconn.da = new SqlDataAdapter();
+            dbconn.da.SelectCommand = dbconn.comm;
+            dbconn.ds = new DataSet();
+            dbconn.da.Fill(dbconn.ds, "newsdata");
+        }
+        finally
+        {
+            // 查询完就关闭：下面每行的 Count 各自打开、关闭连接，会换掉 dbconn.conn
+            dbconn.ConnClose();
+        }
         for (int i = 0; i < dbconn.ds.Tables["newsdata"].Rows.Count; i++)
         {
             string strcount = "" + dbconn.Count("" + dbconn.ds.Tables["newsdata"].Rows[i]["typeid"].ToString() + "") + "";
@@ -158,7 +173,6 @@ public class List
         }
         DropDownList1.Items.Insert(0, new ListItem("請選擇", "0"));
         DropDownList1.Items.FindByValue("0").Selected = true;
-        dbconn.ConnClose();
     }
     /// <summary>
     /// 清单--管理

@@ -237,7 +237,7 @@ public class Publicconfig
     /// <returns>Image对象</returns>
     public Image GetImage(string path)
     {
-        if (path.StartsWith("http://"))
+        if (path.StartsWith("http://") || path.StartsWith("https://"))
         {
             WebRequest myre = WebRequest.Create(path);
 
@@ -358,11 +358,11 @@ public class Publicconfig
             switch (extension.ToLower())
             {
                 case ".bmp":
-                    img.Save(p_dir + p_url, System.Drawing.Imaging.ImageFormat.Gif);
+                    img.Save(p_dir + p_url, System.Drawing.Imaging.ImageFormat.Bmp);
                     break;
 
                 case ".dib":
-                    img.Save(p_dir + p_url, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    img.Save(p_dir + p_url, System.Drawing.Imaging.ImageFormat.Bmp);
                     break;
 
                 case ".exif":
@@ -370,7 +370,7 @@ public class Publicconfig
                     break;
 
                 case ".gif":
-                    img.Save(p_dir + p_url, System.Drawing.Imaging.ImageFormat.Png);
+                    img.Save(p_dir + p_url, System.Drawing.Imaging.ImageFormat.Gif);
                     break;
 
                 case ".ico":
@@ -378,7 +378,7 @@ public class Publicconfig
                     break;
 
                 case ".jpeg":
-                    img.Save(p_dir + p_url, System.Drawing.Imaging.ImageFormat.Bmp);
+                    img.Save(p_dir + p_url, System.Drawing.Imaging.ImageFormat.Jpeg);
                     break;
 
                 case ".jpg":
@@ -386,7 +386,12 @@ public class Publicconfig
                     break;
 
                 case ".png":
-                    img.Save(p_dir + p_url, System.Drawing.Imaging.ImageFormat.Jpeg);
+                    img.Save(p_dir + p_url, System.Drawing.Imaging.ImageFormat.Png);
+                    break;
+
+                default:
+                    // 不认识的扩展名没有保存，和下载失败一样返回原地址
+                    p_url = imgpath;
                     break;
             }
             img.Dispose();

@@ -53,6 +53,9 @@ public class Skin
                 dr.Close();
                 conn.ConnClose();
             }
+            // 主机没有皮肤行时循环一次也不执行
+            dr.Close();
+            conn.ConnClose();
         }
         catch
         {
@@ -119,6 +122,9 @@ public class Skin
                 dr.Close();
                 conn.ConnClose();
             }
+            // 主机没有皮肤行时循环一次也不执行
+            dr.Close();
+            conn.ConnClose();
         }
         catch
         {
@@ -175,6 +181,9 @@ public class Skin
                 dr.Close();
                 conn.ConnClose();
             }
+            // 主机没有皮肤行时循环一次也不执行
+            dr.Close();
+            conn.ConnClose();
         }
         catch
         {
@@ -205,6 +214,9 @@ public class Skin
                 dr.Close();
                 conn.ConnClose();
             }
+            // 主机没有皮肤行时循环一次也不执行
+            dr.Close();
+            conn.ConnClose();
         }
         catch
         {

@@ -64,4 +64,21 @@ public class Upfile
         return str_image;
     }
 
+    /// <summary>
+    /// 删除站内文件夹 folder 下的文件 name；name 指到 folder 外面时不删
+    /// </summary>
+    public static void Delete(string folder, string name)
+    {
+        string dir = Path.GetFullPath(HttpContext.Current.Server.MapPath(folder));
+        if (!dir.EndsWith(Path.DirectorySeparatorChar.ToString()))
+        {
+            dir += Path.DirectorySeparatorChar;
+        }
+        string file = Path.GetFullPath(Path.Combine(dir, name.TrimStart('/', '\\')));
+        if (file.StartsWith(dir, StringComparison.Ordinal))
+        {
+            File.Delete(file);
+        }
+    }
+
 }

@@ -8,7 +8,8 @@ public class HelperTests
     [Fact]
     public void CleanEncodeStripsTagsAndDecodeRestoresThem()
     {
-        Assert.Equal("pa/pb&rsquo;c", Clean.Encode("<p>a</p>b&#39;c&nbsp;"));
+        Assert.Equal("ab&rsquo;c", Clean.Encode("<p>a</p>b&#39;c&nbsp;"));
+        Assert.Equal("ab&#39;c", Clean.Encodebaidu("<p>a</p>b&#39;c&nbsp;"));
         Assert.Equal("<b>&#39;", Clean.Decode("&lt;b&gt;&rsquo;"));
         Assert.Equal(" 1", Clean.Encodesql("select 1"));
         Assert.Equal("x  y", Clean.Encodesql("x or y"));
@@ -20,6 +21,8 @@ public class HelperTests
         Assert.Equal("abc ", Clean.GetContentSummary("<b>abc</b>def", 3, true));
         Assert.Equal("<b>ab </b>", Clean.GetContentSummary("<b>abcdef</b>", 2, false));
         Assert.Equal("", Clean.GetContentSummary("abc", 0, true));
+        Assert.Equal("ab <b>", Clean.GetContentSummary("abcdef<b>", 2, false));
+        Assert.Equal("a<b ", Clean.GetContentSummary("a<b c", 3, false));
     }
 
     [Fact]
@@ -27,6 +30,7 @@ public class HelperTests
     {
         string html = Clean.GetInnertLink("买鞋子<a href='x'>鞋子</a>鞋子", "鞋子", "title='鞋'", "href='/s'", "", 0);
         Assert.Equal("买<A href='/s' target=_blank title='鞋'>鞋子</A><a href='x'>鞋子</a><A href='/s' title='鞋'>鞋子</A>", html);
+        Assert.Equal("<A href='/s' target=_blank title='鞋'>鞋子</A>在前", Clean.GetInnertLink("鞋子在前", "鞋子", "title='鞋'", "href='/s'", "", 0));
     }
 
     [Fact]
@@ -34,6 +38,7 @@ public class HelperTests
     {
         Assert.False(Clean.CheckURltmall("http://v.example/play.html"));
         Assert.True(Clean.CheckURltmall("https://s.click.tb.cn/t?e=1"));
+        Assert.True(Clean.CheckURltmall("https://shop.example.com/item?id=1"));
     }
 
     [Fact]
