@@ -110,6 +110,9 @@ public class _default : System.Web.UI.Page
                     conHot.dr.Close();
                     conHot.ConnClose();
                 }
+                // No Tsites row for this host: the loop never ran.
+                conHot.dr.Close();
+                conHot.ConnClose();
             }
             catch
             {

@@ -3,9 +3,9 @@
 <html>
 <head>
 <meta charset="utf-8" />
-<title><%= classname %></title>
-<meta name="keywords" content="<%= classkeywords %>" />
-<meta name="description" content="<%= classdescription %>" />
+<title><%: classname %></title>
+<meta name="keywords" content="<%: classkeywords %>" />
+<meta name="description" content="<%: classdescription %>" />
 </head>
 <body>
 <%= Skin.head() %>

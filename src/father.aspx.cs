@@ -60,14 +60,14 @@ public class web_father : System.Web.UI.Page, System.Web.SessionState.IRequiresS
             // The "id" parameter must be present and numeric after Clean.Encode, or this throws
             // before any lookup.
             int classid = Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
-            string userAgents = Request.ServerVariables["HTTP_USER_AGENT"];
+            string userAgents = Request.ServerVariables["HTTP_USER_AGENT"] ?? "";
             string userAgent = Request.Headers["User-Agent"];
             Regex regexAndroid = new Regex(@"Android", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             Regex regex = new Regex(@"Android|webOS|iPhone|iPod|iPad|BlackBerry", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             // Counts as mobile if "Android" appears anywhere, or one of the listed names sits in
             // the first four characters. Response.Redirect ends the request, so mobile visitors
             // never reach the database.
-            if (regexAndroid.IsMatch(userAgents) || regex.IsMatch(userAgents.Substring(0, 4)))
+            if (regexAndroid.IsMatch(userAgents) || regex.IsMatch(userAgents.Substring(0, Math.Min(4, userAgents.Length))))
             {
                 Response.Redirect("https://tb.taolion.com/free/");
             }
@@ -137,8 +137,8 @@ public class web_father : System.Web.UI.Page, System.Web.SessionState.IRequiresS
                     for (int i = 0; i < ds.Tables["ao_item"].Rows.Count; i++)
                     {
                         // Links use the request host, so they stay on whichever site served the
-                        // page.
-                        tags.Text += "<i class=\"iconfont icon-icontubiao259\"></i> <a href=\"http://" + HttpContext.Current.Request.Url.Host + "/freelist/?tag=" + ds.Tables["ao_item"].Rows[i]["itmegs"].ToString() + "\">" + ds.Tables["ao_item"].Rows[i]["tagname"].ToString() + "</a>";
+                        // page. The stored values are encoded for the attribute and the link text.
+                        tags.Text += "<i class=\"iconfont icon-icontubiao259\"></i> <a href=\"http://" + HttpContext.Current.Request.Url.Host + "/freelist/?tag=" + HttpUtility.HtmlAttributeEncode(ds.Tables["ao_item"].Rows[i]["itmegs"].ToString()) + "\">" + HttpUtility.HtmlEncode(ds.Tables["ao_item"].Rows[i]["tagname"].ToString()) + "</a>";
                     }
                     tags.Text += "</div>";
                 }
@@ -146,6 +146,9 @@ public class web_father : System.Web.UI.Page, System.Web.SessionState.IRequiresS
             catch
             {
                 // Database errors are swallowed here, and the skin controls below still load.
+            }
+            finally
+            {
                 sqlconn.ConnClose();
             }
 

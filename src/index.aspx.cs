@@ -23,9 +23,10 @@ public partial class web_products : System.Web.UI.Page
     {
         if (!this.Page.IsPostBack)
         {
-            // A request without keyid throws here. This happens before the try, so the catch below
-            // never sees it. A value that is not an int also throws before any database work.
-            int num = Convert.ToInt32(Clean.Encode(Request.QueryString["keyid"].ToString()));
+            // A request without keyid, or with a value that is not an int, leaves num at 0, so no
+            // product is found and the page shows only the site's parts.
+            int num;
+            int.TryParse(Clean.Encode(Request.QueryString["keyid"] ?? ""), out num);
             string text = Request.ServerVariables["HTTP_USER_AGENT"];
             string text2 = Request.Headers["User-Agent"];
             Regex regex = new Regex("(android|bb\\d+|meego).+mobile|avantgo|bada\\/|blackberry|blazer|compal|elaine|fennec|hiptop|iemobile|ip(hone|od)|iris|kindle|lge |maemo|midp|mmp|mobile.+firefox|netfront|opera m(ob|in)i|palm( os)?|phone|p(ixi|re)\\/|plucker|pocket|psp|series(4|6)0|symbian|treo|up\\.(browser|link)|vodafone|wap|windows ce|xda|xiino", RegexOptions.IgnoreCase | RegexOptions.Multiline);
@@ -63,15 +64,13 @@ public partial class web_products : System.Web.UI.Page
                 // reader.
                 sqlDataReader.Close();
                 sqlDataReader.Dispose();
-                // num is an int, so only its digits and sign enter the SQL text. Both the keyid
-                // and siteid columns are compared to it, and @host is bound once but used twice.
+                // num is an int, so only its digits and sign enter the SQL text. The product is the
+                // one with this keyid on the request host.
                 SqlCommand selectCommand = new SqlCommand(string.Concat(new object[]
                 {
                         "select * from [dorvitra_taoke_Product] where keyid=",
                         num,
-                        " and sitedomain=@host and siteid=",
-                        num,
-                        " and siteapi=@host"
+                        " and sitedomain=@host"
                 }), this.db.conn);
                 selectCommand.Parameters.AddWithValue("@host", Request.Url.Host);
                 using (SqlDataReader reader = selectCommand.ExecuteReader())
@@ -81,8 +80,9 @@ public partial class web_products : System.Web.UI.Page
                         // With several matching rows, productname keeps the last one, while
                         // productinfo gets markup for every row.
                         this.productname = reader["ProductName"].ToString();
-                        // Marketplace item URLs get only a linked image. Every other row gets the
-                        // image, a go.aspx link keyed by KeyID, the price and two buy links.
+                        // Marketplace item URLs get a linked image and the linked name. Every other
+                        // row gets the image, a go.aspx link keyed by KeyID, the price and two buy
+                        // links.
                         if (reader["ProductUrl"].ToString().Contains("item.taobao.com"))
                         {
                             this.productinfo.Text += "<div class=\"row\">";
@@ -105,9 +105,7 @@ public partial class web_products : System.Web.UI.Page
                                     "<div class=\"span9 productname\"><a href=\"",
                                     reader["ProductUrl"],
                                     "\" target=\"_blank\">",
-                                    reader["ProductPic"].ToString(),
-                                    "\" alt=\"",
-                                    reader["ProductPic"].ToString(),
+                                    Clean.ApiTitle(reader["ProductName"].ToString()),
                                     "</a></div></div>"
                             });
                             this.productinfo.Text += "</div>";
@@ -150,10 +148,11 @@ public partial class web_products : System.Web.UI.Page
                         }
                     }
                 }
-                // This picks the eight highest keyids for this host and siteid. The current
-                // product is not excluded, so it can appear again here.
-                SqlCommand selectCommand2 = new SqlCommand("select top 8 * from [dorvitra_taoke_Product] where sitedomain=@host and siteid=" + num + " order by keyid desc", this.db.conn);
+                // This picks the eight highest keyids for this host and the site's SiteID. The
+                // current product is not excluded, so it can appear again here.
+                SqlCommand selectCommand2 = new SqlCommand("select top 8 * from [dorvitra_taoke_Product] where sitedomain=@host and siteid=@siteid order by keyid desc", this.db.conn);
                 selectCommand2.Parameters.AddWithValue("@host", Request.Url.Host);
+                selectCommand2.Parameters.AddWithValue("@siteid", (object)this.siteid ?? DBNull.Value);
                 DataSet dataSet = new DataSet();
                 // Fill leaves an already open connection open, so the ConnClose calls below still
                 // own closing it.

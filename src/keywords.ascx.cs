@@ -35,8 +35,8 @@ public partial class skin_default_keywords : System.Web.UI.UserControl
                     page = 1;
                 }
             }
-            // The key query value must be present; a missing key throws here.
-            string title = Server.UrlDecode(Clean.Encode(Request.QueryString["key"].ToString()));
+            // A missing key searches for the empty keyword.
+            string title = Server.UrlDecode(Clean.Encode(Request.QueryString["key"] ?? ""));
             string logic = "";
             // Every setting value, including unrecognised ones, gives the same query: this host's
             // products whose ntitle contains the keyword.

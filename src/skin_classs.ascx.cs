@@ -109,7 +109,7 @@ public class skin_classs : System.Web.UI.UserControl
                 {
                     Label1.Text += "<li>";
                     Label1.Text += "<a href=\"" + HttpUtility.HtmlAttributeEncode(roww["Nurl"].ToString()) + "\" title=\"" + HttpUtility.HtmlAttributeEncode(roww["NImgurl"].ToString()) + "\"> ";
-                    Label1.Text += "<img src=\"" + HttpUtility.HtmlAttributeEncode(Request.Url.Host + "/images/upfile/" + roww["NTitle"].ToString()) + "\" alt=\"" + HttpUtility.HtmlAttributeEncode(Clean.ApiTitle(roww["NTitle"].ToString())) + "\" /></a><br/>";
+                    Label1.Text += "<img src=\"" + HttpUtility.HtmlAttributeEncode("http://" + Request.Url.Host + "/images/upfile/" + roww["NTitle"].ToString()) + "\" alt=\"" + HttpUtility.HtmlAttributeEncode(Clean.ApiTitle(roww["NTitle"].ToString())) + "\" /></a><br/>";
 
                     // Ncontent must be numeric text for the current culture, or the bind throws.
                     // For example, 8.00 shows as 8.

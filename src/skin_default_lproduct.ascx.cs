@@ -76,6 +76,9 @@ public class skin_default_lproduct : System.Web.UI.UserControl
                     Conn1.dr.Close();
                     Conn1.ConnClose();
                 }
+                // No matching row: the loop never ran.
+                Conn1.dr.Close();
+                Conn1.ConnClose();
 
             }
             catch
@@ -136,7 +139,7 @@ public class skin_default_lproduct : System.Web.UI.UserControl
                 {
                     Label1.Text += "<li>";
                     Label1.Text += "<a href=\"" + HttpUtility.HtmlAttributeEncode(roww["Nurl"].ToString()) + "\" title=\"" + HttpUtility.HtmlAttributeEncode(roww["NImgurl"].ToString()) + "\"> ";
-                    Label1.Text += "<img src=\"" + HttpUtility.HtmlAttributeEncode(Request.Url.Host + "/images/upfile/" + roww["NTitle"].ToString()) + "\" alt=\"" + HttpUtility.HtmlAttributeEncode(Clean.ApiTitle(roww["NTitle"].ToString())) + "\" /></a><br/>";
+                    Label1.Text += "<img src=\"" + HttpUtility.HtmlAttributeEncode("http://" + Request.Url.Host + "/images/upfile/" + roww["NTitle"].ToString()) + "\" alt=\"" + HttpUtility.HtmlAttributeEncode(Clean.ApiTitle(roww["NTitle"].ToString())) + "\" /></a><br/>";
 
                     // Ncontent must parse as a double in the current culture, or this throws. For
                     // example, 12.50 prints as 12.5.

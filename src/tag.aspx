@@ -3,8 +3,8 @@
 <html>
 <head>
 <meta charset="utf-8" />
-<title><%= tagname %></title>
-<meta name="keywords" content="<%= tagkeywords %>" />
+<title><%: tagname %></title>
+<meta name="keywords" content="<%: tagkeywords %>" />
 </head>
 <body>
 <%= Skin.head() %>

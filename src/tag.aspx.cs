@@ -105,8 +105,8 @@ public class web_tag : System.Web.UI.Page, System.Web.SessionState.IRequiresSess
                     for (int i = 0; i < ds.Tables["ao_item"].Rows.Count; i++)
                     {
                         // Each link takes its query value from the item's tag column and its text
-                        // from the item's name column.
-                        tags.Text += "<i class=\"iconfont icon-icontubiao259\"></i> <a href=\"http://" + HttpContext.Current.Request.Url.Host + "/freelist/?tag=" + ds.Tables["ao_item"].Rows[i]["tag"].ToString() + "\">" + ds.Tables["ao_item"].Rows[i]["name"].ToString() + "</a>";
+                        // from the item's name column, both encoded.
+                        tags.Text += "<i class=\"iconfont icon-icontubiao259\"></i> <a href=\"http://" + HttpContext.Current.Request.Url.Host + "/freelist/?tag=" + HttpUtility.HtmlAttributeEncode(ds.Tables["ao_item"].Rows[i]["tag"].ToString()) + "\">" + HttpUtility.HtmlEncode(ds.Tables["ao_item"].Rows[i]["name"].ToString()) + "</a>";
                     }
                     tags.Text += "</div>";
                 }
@@ -114,6 +114,9 @@ public class web_tag : System.Web.UI.Page, System.Web.SessionState.IRequiresSess
             catch
             {
                 // Errors are swallowed here, and the skin controls still load.
+            }
+            finally
+            {
                 sqlconn.ConnClose();
             }
 

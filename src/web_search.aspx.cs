@@ -72,7 +72,7 @@ public partial class web_search : System.Web.UI.Page
         {
             #region -----------------全网搜索--------------
             //获取页面传值
-            string keyword = Server.UrlDecode(Clean.Encode(Request.QueryString["key"].ToString()));
+            string keyword = Server.UrlDecode(Clean.Encode(Request.QueryString["key"] ?? ""));
             //插入搜索db
             conn.ConnOpen();
             DateTime tsnow = System.DateTime.Now;
@@ -151,6 +151,10 @@ public partial class web_search : System.Web.UI.Page
             catch
             {
                 conn.dr.Close(); conn.ConnClose();
+            }
+            finally
+            {
+                conn.ConnClose();
             }
 
             

@@ -29,7 +29,7 @@ insert into [Ttopwl] (webhost, handles) values
 ('localhost', 'chuju');
 
 -- 商品页 index.aspx?keyid=1：载入 /skin/<Skin>/webtitle.ascx，故 Skin 为 default；
--- 商品须 keyid = siteid = 参数，且 sitedomain、siteapi 为主机名
+-- 商品按 keyid = 参数、sitedomain 为主机名找，最新商品是 siteid 为站点 SiteID（1）的
 insert into [dorvitra_taoke_Site] (SiteUrl, WebSite, Pid, AppKey, Skin) values
 ('localhost', '淘客导购', 'mm_10000000_20000000_30000000', '23456789', 'default');
 

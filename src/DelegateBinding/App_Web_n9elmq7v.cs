@@ -130,6 +130,9 @@ public string appkey{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime
 
             catch
             {
+            }
+            finally
+            {
                 conn.ConnClose();
             }  
            Ph1.Controls.Add(this.TemplateControl.LoadControl(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(19190) + skin + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37092)));

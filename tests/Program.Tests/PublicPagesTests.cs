@@ -63,41 +63,49 @@ public class PublicPagesTests
     }
 
     /// <summary>
-    /// 商品页按 keyid=siteid=参数 找商品，最新商品取同一 siteid 下的，这里两件商品都用第一件的 KeyID 作 siteid
+    /// 商品页按 keyid 和主机（sitedomain）找商品，最新商品取站点 SiteID 下的；siteapi 不是主机名
     /// </summary>
-    static int Product(string host, string name, double price, int siteid)
+    static int Product(string host, string name, string url, double price, int siteid)
     {
-        Site.Sql("insert into dorvitra_taoke_Product (siteid, sitedomain, siteapi, ProductName, ProductUrl, ProductPic, ProductPrice) values (@s, @h, @h, @n, 'https://detail.tmall.example/item.htm', 'img.example/p.jpg', @p)",
-            "@s", siteid, "@h", host, "@n", name, "@p", price);
-        int key = Convert.ToInt32(Site.Scalar("select max(KeyID) from dorvitra_taoke_Product where sitedomain=@h", "@h", host));
-        if (siteid == 0) Site.Sql("update dorvitra_taoke_Product set siteid=KeyID where KeyID=@k", "@k", key);
-        return key;
+        Site.Sql("insert into dorvitra_taoke_Product (siteid, sitedomain, siteapi, ProductName, ProductUrl, ProductPic, ProductPrice) values (@s, @h, 'api.example', @n, @u, 'img.example/p.jpg', @p)",
+            "@s", siteid, "@h", host, "@n", name, "@u", url, "@p", price);
+        return Convert.ToInt32(Site.Scalar("select max(KeyID) from dorvitra_taoke_Product where sitedomain=@h", "@h", host));
     }
 
-    static string ProductPage(string host, string name, double price, out int key, out int other)
+    const string Tmall = "https://detail.tmall.example/item.htm";
+
+    static string ProductPage(string host, string name, string url, double price, out int key, out int other)
     {
         Clear(host, "dorvitra_taoke_Site", "SiteUrl", "dorvitra_taoke_Product", "sitedomain");
-        Site.Sql("insert into dorvitra_taoke_Site (SiteUrl, Skin) values (@h, 'default')", "@h", host);
-        key = Product(host, name, price, 0);
-        other = Product(host, "同站另一件商品", 10, key);
+        int site = Convert.ToInt32(Site.Scalar("insert into dorvitra_taoke_Site (SiteUrl, Skin) values (@h, 'default'); select @@identity", "@h", host));
+        key = Product(host, name, url, price, site);
+        other = Product(host, "同站另一件商品", Tmall, 10, site);
         return Page(host, "/index.aspx?keyid=" + key);
     }
 
     [Fact]
     public void ProductPageShowsTheProductAndTheHostsLatestProducts()
     {
-        string page = ProductPage("product.test", "测试商品甲", 89.9, out int key, out int other);
+        string page = ProductPage("product.test", "测试商品甲", Tmall, 89.9, out int key, out int other);
         Assert.Contains("<title>测试商品甲</title>", page);
         Assert.Contains("/go.aspx?pid=" + key + "\" target=\"_blank\">测试商品甲</a></div>", page);
         Assert.Contains("￥89.9</div>", page);
         Assert.Contains("<div class=\"jumbotron productbg\">", page);
         Assert.Contains("/go.aspx?pid=" + other + "\" target=\"_blank\">同站另一件商品</a></h3><h4>￥10</h4>", page);
+        // 淘宝商品页的商品：标题链接的文字是商品名
+        page = ProductPage("product.test", "淘宝商品乙", "https://item.taobao.com/item.htm?id=9", 5, out _, out _);
+        Assert.Contains("<div class=\"span9 productname\"><a href=\"https://item.taobao.com/item.htm?id=9\" target=\"_blank\">淘宝商品乙</a></div></div>", page);
+        // 没有或不是数字的 keyid：没有商品，页面照常
+        using (HttpWebResponse response = Site.Send("product.test", "/index.aspx?keyid=x", null, null, Desktop))
+        {
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+        }
     }
 
     [Fact]
     public void ProductNamesGetTheSynonymsOfWebset()
     {
-        string page = ProductPage("synonym.test", "包邮正品T恤", 20, out _, out _);
+        string page = ProductPage("synonym.test", "包邮正品T恤", Tmall, 20, out _, out _);
         Assert.Contains("<title>包邮正品T恤</title>", page);
         Assert.Contains("target=\"_blank\">免运费品牌正品T恤</a></div>", page);
     }
@@ -114,12 +122,12 @@ public class PublicPagesTests
     {
         const string h = "father.test";
         ListSite(h, "分类下的商品");
-        Site.Sql("insert into ao_tag (siteid, tkname, tagname, keywords, description) values (7, @h, '测试分类', '分类词', '分类说明')", "@h", h);
-        Site.Sql("insert into ao_item (tkname, type, itmegs, tagname) values (@h, 7, 'fitem', '分类标签')", "@h", h);
+        Site.Sql("insert into ao_tag (siteid, tkname, tagname, keywords, description) values (7, @h, '测试分类<新>', '分类词', '分类说明')", "@h", h);
+        Site.Sql("insert into ao_item (tkname, type, itmegs, tagname) values (@h, 7, 'fitem', '分类<标签>')", "@h", h);
         string page = Page(h, "/father.aspx?id=7");
-        Assert.Contains("<title>测试分类</title>", page);
+        Assert.Contains("<title>测试分类&lt;新&gt;</title>", page);
         Assert.Contains("<meta name=\"description\" content=\"分类说明\" />", page);
-        Assert.Contains("/freelist/?tag=fitem\">分类标签</a>", page);
+        Assert.Contains("/freelist/?tag=fitem\">分类&lt;标签&gt;</a>", page);
         Assert.Contains("<strong>分类下的商品</strong></a><span><em>12.5</em></span>", page);
     }
 
@@ -129,10 +137,10 @@ public class PublicPagesTests
         const string h = "tag.test";
         ListSite(h, "标签下的商品");
         Site.Sql("insert into ao_tags (siteid, tkname, name, tagname, keywords) values (5, @h, '测试标签', 'tagitem', '标签词')", "@h", h);
-        Site.Sql("insert into ao_item (tkname, itmegs, tag, name, isview) values (@h, 'tagitem', 'tagitem', '标签项目', 1)", "@h", h);
+        Site.Sql("insert into ao_item (tkname, itmegs, tag, name, isview) values (@h, 'tagitem', 'tagitem', '标签<项目>', 1)", "@h", h);
         string page = Page(h, "/tag.aspx?tag=5");
         Assert.Contains("<title>测试标签</title>", page);
-        Assert.Contains("/freelist/?tag=tagitem\">标签项目</a>", page);
+        Assert.Contains("/freelist/?tag=tagitem\">标签&lt;项目&gt;</a>", page);
         Assert.Contains("<strong>标签下的商品</strong>", page);
     }
 
@@ -182,6 +190,30 @@ public class PublicPagesTests
         Assert.Equal(2, count("t-maphot"));
         Assert.Equal(2, count("supper-maphot"));
         Assert.Equal(1, count("tuan-maptuan.html"));
+    }
+
+    /// <summary>
+    /// 页面用完数据库连接都关闭：有数据的分类、标签、搜索页，以及没有 Tsites、webconm 行的主机的首页和商品页
+    /// </summary>
+    [Fact]
+    public void PublicPagesCloseTheirDatabaseConnections()
+    {
+        const string h = "conn.test";
+        ListSite(h, "连接测试商品");
+        Clear(h, "tb_taoquan_webrights", "webname");
+        Site.Sql("insert into ao_tag (siteid, tkname, tagname) values (7, @h, '连接分类')", "@h", h);
+        Site.Sql("insert into ao_tags (siteid, tkname, name, tagname) values (5, @h, '连接标签', 't')", "@h", h);
+        Site.Sql("insert into tb_taoquan_webrights (webname, skinname) values (@h, 'default')", "@h", h);
+        int before = Site.OpenSqlConnections();
+        for (int i = 0; i < 3; i++)
+        {
+            Page(h, "/father.aspx?id=7");
+            Page(h, "/tag.aspx?tag=5");
+            Page(h, "/sousuo.aspx?key=x");
+            Page("noskin.test", "/");
+            Page("noskin.test", "/index.aspx?keyid=1");
+        }
+        Assert.True(Site.OpenSqlConnections() <= before, "open connections grew from " + before + " to " + Site.OpenSqlConnections());
     }
 
     static string Location(string path, string userAgent)

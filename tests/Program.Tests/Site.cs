@@ -141,7 +141,14 @@ public static class Site
     /// </summary>
     public static string PostBack(string host, string path, CookieContainer cookies, params string[] fields)
     {
-        string page = Get(host, path, cookies);
+        return Read(Send(host, path, cookies, Form(Get(host, path, cookies), fields)));
+    }
+
+    /// <summary>
+    /// 回发 page 这个页面的表单：它的隐藏字段加上 fields
+    /// </summary>
+    public static string Form(string page, params string[] fields)
+    {
         StringBuilder form = new StringBuilder();
         foreach (Match m in Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\""))
         {
@@ -151,6 +158,20 @@ public static class Site
         {
             form.Append(Uri.EscapeDataString(fields[i])).Append('=').Append(Uri.EscapeDataString(fields[i + 1])).Append('&');
         }
-        return Read(Send(host, path, cookies, form.ToString()));
+        return form.ToString();
+    }
+
+    /// <summary>
+    /// 这台机器上连到 SQL Server 替身（1433 端口）且还开着的 TCP 连接数：网站没关的连接留在这里
+    /// </summary>
+    public static int OpenSqlConnections()
+    {
+        int count = 0;
+        foreach (string line in File.ReadAllLines("/proc/net/tcp"))
+        {
+            string[] f = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (f.Length > 3 && f[2].EndsWith(":0599") && f[3] == "01") count++;
+        }
+        return count;
     }
 }
