@@ -28,22 +28,19 @@ public partial class admin_addadmin : System.Web.UI.Page
     //=========================================                                
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Conn.Adminuser(Request.Cookies[StringTable.Get(0)]) == null)
+        {
+            Response.Write(StringTable.Get(22));
+            Response.End();
+        }
+        if (Convert.ToInt32(ConnObj.Countadmin(Conn.Adminuser(Request.Cookies[StringTable.Get(0)]))) == 0)
+        {
+            Response.Write(StringTable.Get(22));
+            Response.End();
+        }
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies[StringTable.Get(0)] == null)
-            {
-                Response.Write(StringTable.Get(22));
-                return;
-            }
-            if (Convert.ToInt32(ConnObj.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[StringTable.Get(0)].Value.ToString())))) == 0)
-            {
-                Response.Write(StringTable.Get(22));
-                return;
-            }
-            else
-            {
-                ListObj.Listadmin(ListBox1, StringTable.Get(6502), StringTable.Get(0), StringTable.Get(6578));//列出管理员列表 
-            }
+            ListObj.Listadmin(ListBox1, StringTable.Get(6502), StringTable.Get(0), StringTable.Get(6578));//列出管理员列表 
         }
     }
 

@@ -27,20 +27,19 @@ public partial class admin_addapi : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
+        {
+            Response.Write("<script>alert('请先登录！');</script>");
+            Response.End();
+        }
+        else if (Convert.ToInt32(conn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))) == 0)
+        {
+            Response.Write("<script>alert('请先登录！');</script>");
+            Response.End();
+        }
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["dorvitra"] == null)
-            {
-                Response.Write("<script>alert('请先登录！');</script>");
-            }
-            else if (Convert.ToInt32(conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0)
-            {
-                Response.Write("<script>alert('请先登录！');</script>");
-            }
-            else
-            {
-                list.Listsite(siteurl, "cn");
-            }
+            list.Listsite(siteurl, "cn");
         }
     }
     protected void Button1_Click(object sender, EventArgs e)

@@ -27,18 +27,18 @@ public partial class admin_addcaiji : System.Web.UI.Page
     Text mytext = new Text();
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)//没有登录，结束请求
+        {
+            Response.Write("<script src='/JS/shezhiziyuan.js' ></script>");
+            Response.End();
+        }
+        if (Convert.ToInt32(myconn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))) == 0)
+        {
+            Response.Write("<script src='/JS/shezhiziyuan.js' ></script>");
+            Response.End();
+        }
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["dorvitra"] == null)//cookie不存在，函数返回
-            {
-                Response.Write("<script src='/JS/shezhiziyuan.js' ></script>");
-                return;
-            }
-            if (Convert.ToInt32(myconn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0)
-            {
-                Response.Write("<script src='/JS/shezhiziyuan.js' ></script>");
-                return;
-            }
             if (Session["Alimamauser"] == null)
             {
                 usermess.Text = "你没有设置联盟账户<a href='alimamauser.aspx'>设置联盟账号</a>！";
@@ -113,6 +113,8 @@ public partial class admin_addcaiji : System.Web.UI.Page
         Stream streaminfo13 = res13.GetResponseStream();
         StreamReader reader13 = new StreamReader(streaminfo13, System.Text.Encoding.UTF8);
         string info13 = "[" + myconfig.GetContent(reader13.ReadToEnd(), "\"data\":[", "]", 2) + "]";
+        streaminfo13.Close();
+        res13.Close();
         JArray json4 = JArray.Parse(info13);
         this.message.Text += "<table class=\"wrap-table\" width=\"100%\" border=\"0\" align=\"center\" cellpadding=\"0\" cellspacing=\"0\">";
         this.message.Text += "<tr>";
@@ -273,6 +275,8 @@ public partial class admin_addcaiji : System.Web.UI.Page
                 Stream streaminfo13 = res13.GetResponseStream();
                 StreamReader reader13 = new StreamReader(streaminfo13, System.Text.Encoding.UTF8);
                 string info13 = "[" + myconfig.GetContent(reader13.ReadToEnd(), "\"data\":[", "]", 2) + "]";
+                streaminfo13.Close();
+                res13.Close();
                 JArray json4 = JArray.Parse(info13);
                 string goodcatid = Clean.Encode(classid.SelectedValue.ToString());
                 DateTime dtNow = DateTime.Now;

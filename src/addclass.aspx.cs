@@ -28,13 +28,13 @@ public partial class admin_addclass : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
 
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
+        {
+            Jscript.Url("/index.aspx");
+            Response.End();
+        }
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["dorvitra"] == null)
-            {
-                Jscript.Url("/index.aspx");
-                return;
-            }
             //绑定站点列表
             list.Listsite(siteurl, "位置");
         }
@@ -58,7 +58,7 @@ public partial class admin_addclass : System.Web.UI.Page
             File1.PostedFile.SaveAs(HttpContext.Current.Server.MapPath("../data/" + filename));
         }
         string classname1 = Clean.Encode(classname.Value.ToString());
-        int classfather1 = Convert.ToInt32(classfather.SelectedValue.ToString());
+        int classfather1 = classfather.SelectedValue == "" ? 0 : Convert.ToInt32(classfather.SelectedValue.ToString());
         string classkeywords1 = Clean.Encode(classkeywords.Value.ToString());
         string classdescription1 = Clean.Encode(classdescription.Value.ToString());
         string siteurl1 = Clean.Encode(siteurl.SelectedValue.ToString());

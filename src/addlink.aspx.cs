@@ -14,18 +14,18 @@ public partial class admin_addlink : System.Web.UI.Page
 	List List = new List();
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
+        {
+            Response.Write("<script language='javascript'>top.location='/';</script>");
+            Response.End();
+        }
+        if (Convert.ToInt32(Conn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))) == 0)
+        {
+            Response.Write("<script language='javascript'>top.location='/';</script>");
+            Response.End();
+        }
         if (!this.Page.IsPostBack)
         {
-            if (Request.Cookies["dorvitra"] == null)
-            {
-                Response.Write("<script language='javascript'>top.location='/';</script>");
-                return;
-            }
-            if (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0)
-            {
-                Response.Write("<script language='javascript'>top.location='/';</script>");
-                return;
-            }
 
 			List.Listsite1(classid, "归属站点");
             string key = "";

@@ -31,18 +31,18 @@ public partial class admin_addsite : System.Web.UI.Page
     protected System.Web.UI.HtmlControls.HtmlForm form1;
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
+        {
+            Response.Write("对不起，您没有登录");
+            Response.End();
+        }
+        if (Convert.ToInt32(zenrilia.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))) == 0)
+        {
+            Response.Write("对不起，您没有登录");
+            Response.End();
+        }
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["dorvitra"] == null)
-            {
-                Response.Write("对不起，您没有登录");
-                return;
-            }
-            if (Convert.ToInt32(zenrilia.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0)
-            {
-                Response.Write("对不起，您没有登录");
-                return;
-            }
             list.Listskin(skin, "config");
         }
     }

@@ -31,14 +31,15 @@ public class admin_editclass : System.Web.UI.Page
     #region 页面加载
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
+        {
+            Jscript.Url("login.aspx");
+            Response.End();
+        }
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["dorvitra"] == null)
-            {
-                Jscript.Url("login.aspx");
-                return;
-            }
-            ViewState["ref"] = Request.UrlReferrer.ToString();
+            // 直接打开（没有来源页）时返回分类管理
+            ViewState["ref"] = Request.UrlReferrer == null ? "adminclass.aspx" : Request.UrlReferrer.ToString();
             oList.Listsite(siteurl, "admin_editclass.aspx?");
 
             int classid = System.Convert.ToInt32(Clean.Encode(Request.QueryString["id"].ToString()));
@@ -50,6 +51,7 @@ public class admin_editclass : System.Web.UI.Page
                     classname.Value = Conn.dr["name"].ToString();
                     siteurl.SelectedValue = Conn.dr["siteurl"].ToString();
                     BindDropdownList();
+                    classfather.SelectedValue = Conn.dr["fathertreeid"].ToString();
                     classpic.Value = Conn.dr["pic"].ToString();
                     if (Conn.dr["pic"].ToString() == "")
                     { classpic1.Text = ""; }

@@ -21,34 +21,32 @@ public class admin_adminclass : System.Web.UI.Page
     List list = new List();
     protected void Page_Load(object sender, EventArgs e)
     {
+        #region 防止非法登录
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
+        {
+            Jscript.Url("login.aspx");
+            Response.End();
+        }
+        #endregion
         if (!Page.IsPostBack)
         {
-            #region 防止非法登录
-            if (Request.Cookies["dorvitra"] == null)
+            string url1 = "";
+            string url2 = "";
+
+            if (Request.QueryString["cid"] == null)
             {
-                Jscript.Url("login.aspx");
+                url1 = " Order By displayorder desc,id Desc";
+                url2 = "adminclass.aspx?";
             }
             else
             {
-                string url1 = "";
-                string url2 = "";
-
-                if (Request.QueryString["cid"] == null)
-                {
-                    url1 = " Order By displayorder desc,id Desc";
-                    url2 = "adminclass.aspx?";
-                }
-                else
-                {
-                    string keywords = Clean.Encode(Request.QueryString["cid"].ToString());
-                    url1 = " where classname like '%" + EscapeLiteral(keywords) + "%'  Order By id Desc";
-                    url2 = "adminclass.aspx?cid=" + keywords + "&";
-                }
-
-                list.Listsite(classid0, "Order By sort desc,id Desc");
-                cn.Rdata(Repeater1, fenye, "class", url1, url2);
-                #endregion
+                string keywords = Clean.Encode(Request.QueryString["cid"].ToString());
+                url1 = " where classname like '%" + EscapeLiteral(keywords) + "%'  Order By id Desc";
+                url2 = "adminclass.aspx?cid=" + keywords + "&";
             }
+
+            list.Listsite(classid0, "Order By sort desc,id Desc");
+            cn.Rdata(Repeater1, fenye, "class", url1, url2);
             Submit1.Attributes.Add("onclick", "return confirm('确定提交?');");
         }
     }
@@ -82,10 +80,6 @@ public class admin_adminclass : System.Web.UI.Page
         if (e.CommandName == "bu")
         {
             HtmlInputHidden pic = (HtmlInputHidden)e.Item.FindControl("pic");
-            if (pic.Value != "")
-            {
-                System.IO.File.Delete(Server.MapPath("../" + pic.Value));
-            }
             string sql = "SELECT cid FROM site WHERE cid=" + cid;
             int i = cn.Count(sql);
             if (i>0)
@@ -94,6 +88,11 @@ public class admin_adminclass : System.Web.UI.Page
                 Jscript.Url(Request.Url.AbsoluteUri);
             }
             else {
+                // 分类没有被使用、确实删除时才删它的图片
+                if (pic.Value != "")
+                {
+                    Upfile.Delete("~/", pic.Value);
+                }
                 int id = Convert.ToInt32(e.CommandArgument.ToString());
             cn.Cmd("Delete From class Where id = " + id);
             Jscript.Url(Request.Url.AbsoluteUri);

@@ -16,18 +16,19 @@ public partial class admin_adminproduct : System.Web.UI.Page
     protected string _producturl;
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Conn.Adminuser(Request.Cookies[ByTool.v("0")]) == null)
+        {
+            Response.Write(ByTool.v("22"));
+            Response.End();
+        }
+        if (Convert.ToInt32(conn.Countadmin(Conn.Adminuser(Request.Cookies[ByTool.v("0")]))) == 0)
+        {
+            Response.Write(ByTool.v("22"));
+            Response.End();
+        }
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies[ByTool.v("0")] == null)
-            {
-                Response.Write(ByTool.v("22"));
-                return;
-            }
-            if (Convert.ToInt32(conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[ByTool.v("0")].Value.ToString())))) == 0)
-            {
-                Response.Write(ByTool.v("22"));
-            }
-            else if (Request.QueryString[ByTool.v("1742")] == null)
+            if (Request.QueryString[ByTool.v("1742")] == null)
             {
                 int page = Convert.ToInt32(Clean.Encode(Request.QueryString[ByTool.v("16382")].ToString()));
                 conn.Rdata(Repeater1, fenye, ByTool.v("16404"), ByTool.v("16414") + page + ByTool.v("16498"), ByTool.v("16570") + page + ByTool.v("594"));

@@ -13,14 +13,13 @@ public partial class login_adminsearchs : System.Web.UI.Page
     
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Conn.Adminuser(Request.Cookies[ByTool.v("0")]) == null)
+        {
+            Jscript.Url(ByTool.v("240"));
+            Response.End();
+        }
         if (!Page.IsPostBack)
         {
-           
-            if (Request.Cookies[ByTool.v("0")] == null)
-            {
-                Jscript.Url(ByTool.v("240"));
-                return;
-            }            
             string where = "";            
             string page = "";
             if (Request.QueryString[ByTool.v("1742")] == null)

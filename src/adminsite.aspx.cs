@@ -26,23 +26,23 @@ public class admin_adminsite : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!Page.IsPostBack)
+        #region 防止非法登录
+        if(Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
         {
-            #region 防止非法登录
-            if(Request.Cookies["dorvitra"] == null)
+            Response.Write("<script type='text/javascript'>alert('非法登录!');history.go(-1);</script>");
+            Response.End();
+        }
+        else
+        {
+            if (Convert.ToInt32(cn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"])))==0)
             {
                 Response.Write("<script type='text/javascript'>alert('非法登录!');history.go(-1);</script>");
-                return;
+                Response.End();
             }
-            else
-            {
-                if (Convert.ToInt32(cn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString()))))==0)
-                {
-                    Response.Write("<script type='text/javascript'>alert('非法登录!');history.go(-1);</script>");
-                    return;
-                }
-            }
-            #endregion
+        }
+        #endregion
+        if (!Page.IsPostBack)
+        {
 
                 if (Request.QueryString["keywords"] == null)
                 {
@@ -68,7 +68,7 @@ public class admin_adminsite : System.Web.UI.Page
             HtmlInputHidden pi = (HtmlInputHidden)e.Item.FindControl("picurl");
             if (pi.Value != "")
             {
-                System.IO.File.Delete(Server.MapPath("../" + pi.Value));
+                Upfile.Delete("~/", pi.Value);
             }
             string sqlupdate = "Delete  From site Where id = " + id + "";
             sqlupdate += " DELETE FROM bc WHERE sid=" + id + "";

@@ -6,18 +6,19 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
+using System.Data.SqlClient;
 public partial class login_admintags : System.Web.UI.Page
 {
     Conn Conn = new Conn();
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
+        {
+            Jscript.Url("/");
+            Response.End();
+        }
         if (!this.Page.IsPostBack)
         {
-            if (Request.Cookies["dorvitra"] == null)
-            {
-                Jscript.Url("/");
-                return;
-            }
             string key = "";
             string keyw = "";
             if (Request.QueryString["Keyword"] == null)
@@ -28,10 +29,10 @@ public partial class login_admintags : System.Web.UI.Page
             else
             {
                 keywords.Value = Server.UrlDecode(Clean.Encode(Request.QueryString["Keyword"].ToString()));
-                key = "where 1=1 and Tagname like '%" + Server.UrlDecode(Clean.Encode(Request.QueryString["Keyword"].ToString())) + "%' ";
+                key = "where 1=1 and Tagname like '%' + @keyword + '%' ";
                 keyw = "&Keyword=" + Server.UrlEncode(Server.UrlDecode(Clean.Encode(Request.QueryString["Keyword"].ToString()))) + "";
             }
-            Conn.Rdata(Repeater1, fenye, "[Tags]", key, keyw);
+            Conn.Rdata(Repeater1, fenye, "[Tags]", key, keyw, new SqlParameter("@keyword", keywords.Value));
 		}
     }
 

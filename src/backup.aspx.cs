@@ -19,9 +19,10 @@ public partial class admin_backup : System.Web.UI.Page
     protected System.Web.UI.HtmlControls.HtmlForm form1;
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (Request.Cookies["dorvitra"] == null)
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
         {
             Jscript.Url("/index.aspx");
+            Response.End();
         }
     }
     protected void Submit2_ServerClick(object sender, EventArgs e)
@@ -62,8 +63,9 @@ public partial class admin_backup : System.Web.UI.Page
         try
         {
             string file = "zip.exe";
-            file = file.Substring(1, file.Length - 7);
-            string arguments = "-m e:wwwwwwwwww\\000webs\\data\\web.zip e:wwwwwwwwww\\000webs\\" + Server.MapPath("../data/");
+            file = file.Substring(0, file.Length - 4);
+            //把网站目录（程序文件）递归压缩到 data/web.zip
+            string arguments = "-r \"" + Server.MapPath("../data/web.zip") + "\" \"" + Server.MapPath("../") + "\"";
             System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
             startInfo.FileName = file;
             startInfo.Arguments = arguments;

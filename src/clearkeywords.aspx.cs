@@ -14,18 +14,20 @@ public partial class admin_clearkeywords : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        #region 管理员权限判断
+        if (Conn.Adminuser(Request.Cookies[ByTool.v("0")]) == null)
+        {
+            Response.Write(ByTool.v("22"));
+            Response.End();
+        }
+        else if (Convert.ToInt32(conn.Countadmin(Conn.Adminuser(Request.Cookies[ByTool.v("0")]))) == 0)
+        {
+            Response.Write(ByTool.v("22"));
+            Response.End();
+        } 
+        #endregion 
         if (!Page.IsPostBack)
         {
-            #region 管理员权限判断
-            if (Request.Cookies[ByTool.v("0")] == null)
-            {
-                Response.Write(ByTool.v("22"));
-            }
-            else if (Convert.ToInt32(conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies[ByTool.v("0")].Value.ToString())))) == 0)
-            {
-                Response.Write(ByTool.v("22"));
-            } 
-            #endregion 
             Button1.Attributes.Add(ByTool.v("698"), ByTool.v("17078"));
         }
     }

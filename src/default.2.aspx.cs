@@ -22,6 +22,13 @@ public partial class install_default : System.Web.UI.Page
     }
     protected void Page_Load(object sender, EventArgs e)
     {
+        //已经安装后，只有登录的管理员才能再用安装页
+        if (Installed() && Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
+        {
+            Jscript.Alert("网站已经安装，请先登录后台");
+            Jscript.Url("/admin/login.aspx");
+            Response.End();
+        }
         if (!Page.IsPostBack)
         {
             website = Powered.website;
@@ -55,5 +62,20 @@ public partial class install_default : System.Web.UI.Page
             Jscript.Url(ByTool.v("17362"));
         }
         catch { Jscript.Alert(ByTool.v("17384")); Jscript.Url(ByTool.v("17362")); }
+    }
+
+    /// <summary>
+    /// 库连得上并且已有管理员账号，就是已经安装过
+    /// </summary>
+    bool Installed()
+    {
+        try
+        {
+            return conn.Count("select count(*) from dorvitra_admin") > 0;
+        }
+        catch
+        {
+            return false;
+        }
     }
 }

@@ -16,7 +16,7 @@ public partial class admin_default : System.Web.UI.Page
     {
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies[ByTool.v("0")] == null)
+            if (Conn.Adminuser(Request.Cookies[ByTool.v("0")]) == null)
             {
                 Response.Write(ByTool.v("22"));
             }

@@ -22,27 +22,26 @@ public partial class admin_editconfig : System.Web.UI.Page
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
+        {
+            Response.Write("<script>alert('请先登录！');</script>");
+            Response.End();
+        }
+        else if (Convert.ToInt32(conn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))) == 0)
+        {
+            Response.Write("<script>alert('请先登录！');</script>");
+            Response.End();
+        }
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies["dorvitra"] == null)
-            {
-                Response.Write("<script>alert('请先登录！');</script>");
-            }
-            else if (Convert.ToInt32(conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0)
-            {
-                Response.Write("<script>alert('请先登录！');</script>");
-            }
-            else
-            {
-                System.Configuration.Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
-                AppSettingsSection app = config.AppSettings;
-                defaultproductcount.Text = app.Settings["defaultproductcount"].Value;
-                orderor.Value = app.Settings["orderor"].Value;
-                baiduor.Value = app.Settings["baiduor"].Value;
-                backup.Text = app.Settings["backup"].Value;
-                listproductcount.Text = app.Settings["listproductcount"].Value;
-                searchproductcount.Text = app.Settings["searchproductcount"].Value;
-            }
+            System.Configuration.Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
+            AppSettingsSection app = config.AppSettings;
+            defaultproductcount.Text = app.Settings["defaultproductcount"].Value;
+            orderor.Value = app.Settings["orderor"].Value;
+            baiduor.Value = app.Settings["baiduor"].Value;
+            backup.Text = app.Settings["backup"].Value;
+            listproductcount.Text = app.Settings["listproductcount"].Value;
+            searchproductcount.Text = app.Settings["searchproductcount"].Value;
         }
         Button1.Attributes.Add("onclick", "return submitcheck(1,'确认要修改设置？')");
     }

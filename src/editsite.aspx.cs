@@ -13,19 +13,20 @@ public partial class admin_editsite : System.Web.UI.Page
 	Upfile Upfile = new Upfile();
     protected void Page_Load(object sender, EventArgs e)
     {
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
+        {
+            Response.Write("<script language='javascript'>top.location='/';</script>");
+            Response.End();
+        }
+        if (Convert.ToInt32(Conn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))) == 0)
+        {
+            Response.Write("<script language='javascript'>top.location='/';</script>");
+            Response.End();
+        }
         if (!this.Page.IsPostBack)
         {
-            if (Request.Cookies["dorvitra"] == null)
-            {
-                Response.Write("<script language='javascript'>top.location='/';</script>");
-                return;
-            }
-            if (Convert.ToInt32(Conn.Countadmin(Server.UrlDecode(Clean.Encode(Request.Cookies["dorvitra"].Value.ToString())))) == 0)
-            {
-                Response.Write("<script language='javascript'>top.location='/';</script>");
-                return;
-            }
-			ViewState["url"]=Request.UrlReferrer.ToString();
+			// 直接打开（没有来源页）时返回站点管理
+			ViewState["url"]=Request.UrlReferrer == null ? "adminsite.aspx" : Request.UrlReferrer.ToString();
 			List.Listskin(skin, "无");
             int id = Convert.ToInt32(Clean.Encode(Request.QueryString["Did"].ToString()));
             try
@@ -84,7 +85,7 @@ public partial class admin_editsite : System.Web.UI.Page
             }
 			if (sitelogo.Value!="")
 			{
-				File.Delete(Server.MapPath("/UploadFiles/" + sitelogo.Value));
+				Upfile.Delete("/UploadFiles/", sitelogo.Value);
 			}
             string ss=Upfile.Upload(File1, message).ToString();
             sitelo = ss;

@@ -10,12 +10,10 @@ public partial class admin_left : System.Web.UI.Page
 {
     protected void Page_Load(object sender, EventArgs e)
     {
-        if (!Page.IsPostBack)
+        if (Conn.Adminuser(Request.Cookies["dorvitra"]) == null)
         {
-            if (Request.Cookies["dorvitra"] == null)
-            {
-                Response.Write("对不起，您没有登录");
-            }
+            Response.Write("对不起，您没有登录");
+            Response.End();
         }
     }
 }

@@ -32,9 +32,10 @@ public partial class admin_login : System.Web.UI.Page
         ClassImages.Role(zenrilia._url);
 
 
-        string zhanghao = Clean.Encodesql(Clean.Encode(adminuser.Text).ToString());
+        // 用户名和密码作参数进语句，不再经 Encodesql 删词：添加管理员时存的是 Clean.Encode 后的原样
+        string zhanghao = Clean.Encode(adminuser.Text).ToString();
 
-        string mim = FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encodesql(Clean.Encode(adminpass.Text).ToString()), "MD5");
+        string mim = FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Text).ToString(), "MD5");
 
         zenrilia.ConnOpen();
         zenrilia.comm = new SqlCommand("select * from dorvitra_admin where adminuser=@adminuser and adminpass=@adminpass", zenrilia.conn);
@@ -45,7 +46,8 @@ public partial class admin_login : System.Web.UI.Page
         {
             zenrilia.ConnClose();
             HttpCookie cookie = new HttpCookie("dorvitra");
-            cookie.Value = Server.UrlEncode(zhanghao.ToString());
+            // 存签过名的票据而不是用户名本身，各后台页用 Conn.Adminuser 验证并读出用户名
+            cookie.Value = FormsAuthentication.Encrypt(new FormsAuthenticationTicket(zhanghao, false, (int)FormsAuthentication.Timeout.TotalMinutes));
             Response.Cookies.Add(cookie);
 
             Jscript.Url("/admin/index.aspx");

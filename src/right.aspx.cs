@@ -25,7 +25,7 @@ public partial class admin_right : System.Web.UI.Page
         if (!Page.IsPostBack)
         {
 
-            if (Request.Cookies[StringTable.Get(0)] == null)
+            if (Conn.Adminuser(Request.Cookies[StringTable.Get(0)]) == null)
             {
                 Response.Write(StringTable.Get(22));
                 return;

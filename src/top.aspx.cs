@@ -13,12 +13,12 @@ public partial class admin_top : System.Web.UI.Page
     {
         if (!Page.IsPostBack)
         {
-            if (Request.Cookies[ByTool.v("0")] == null)
+            if (Conn.Adminuser(Request.Cookies[ByTool.v("0")]) == null)
             {
                 Response.Write(ByTool.v("22"));
                 return;
             }
-            username.Text = Server.UrlDecode(Clean.Encode(Request.Cookies[ByTool.v("0")].Value.ToString()));
+            username.Text = Clean.Encode(Conn.Adminuser(Request.Cookies[ByTool.v("0")]));
 
         }
     }
