@@ -124,6 +124,22 @@ public class AdminPagesTests
         Assert.Contains("window.location.href='/admintags.aspx?Keyword=" + p + "'", page);
     }
 
+    /// <summary>
+    /// 查询出错的后台页面也关闭连接：这里 addsite 的管理员查询、addclass 的站点列表查询都出错
+    /// </summary>
+    [Fact]
+    public void AdminPagesCloseTheirConnectionsWhenAQueryFails()
+    {
+        CookieContainer cookies = LoggedIn();
+        int before = Site.OpenSqlConnections();
+        for (int i = 0; i < 3; i++)
+        {
+            Site.Get(Host, "/admin/addsite.aspx", cookies);
+            Site.Get(Host, "/admin/addclass.aspx", cookies);
+        }
+        Assert.True(Site.OpenSqlConnections() <= before, "open connections grew from " + before + " to " + Site.OpenSqlConnections());
+    }
+
     static string SiteFile(string path)
     {
         return Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../src/" + path));
