@@ -25,7 +25,7 @@ public class Conn
     [ MethodImpl(MethodImplOptions.NoInlining) ]
     public Conn()
     {
-        _url = Locs.Get(17430) + HttpContext.Current.Request.Url.Host + Locs.Get(17526) + HttpContext.Current.Server.UrlEncode(Powered.powered) + Locs.Get(17550) + HttpContext.Current.Server.UrlEncode(Powered.banben);
+        _url = StringTable.Get(17430) + HttpContext.Current.Request.Url.Host + StringTable.Get(17526) + HttpContext.Current.Server.UrlEncode(Powered.powered) + StringTable.Get(17550) + HttpContext.Current.Server.UrlEncode(Powered.banben);
     }
 
     [ MethodImpl(MethodImplOptions.NoInlining) ]
@@ -33,7 +33,7 @@ public class Conn
     {
         Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
         AppSettingsSection AppConfig = config.AppSettings;
-        conn = new SqlConnection(AppConfig.Settings[Locs.Get(17204)].Value);
+        conn = new SqlConnection(AppConfig.Settings[StringTable.Get(17204)].Value);
         if (conn.State != System.Data.ConnectionState.Open || conn.State != System.Data.ConnectionState.Broken)
         {
             conn.Open();
@@ -74,7 +74,7 @@ public class Conn
         {
             comm = new SqlCommand(strcmd, conn);
             comm.ExecuteNonQuery();
-            comm1 = new SqlCommand(Locs.Get(17570), conn);
+            comm1 = new SqlCommand(StringTable.Get(17570), conn);
             return Convert.ToInt32(comm1.ExecuteScalar());
         }
         finally
@@ -90,7 +90,7 @@ public class Conn
         try
         {
             string safeuser = adminuser == null ? null : adminuser.Replace("'", "''");
-            comm = new SqlCommand(Locs.Get(17630) + safeuser + Locs.Get(1736), conn);
+            comm = new SqlCommand(StringTable.Get(17630) + safeuser + StringTable.Get(1736), conn);
             return Convert.ToInt32(comm.ExecuteScalar());
         }
         finally
@@ -122,7 +122,7 @@ public class Conn
         DropDownList1.DataValueField = strword;
         DropDownList1.DataSource = ds;
         DropDownList1.DataBind();
-        DropDownList1.Items.Insert(0, new ListItem(Locs.Get(4616), ""));
+        DropDownList1.Items.Insert(0, new ListItem(StringTable.Get(4616), ""));
         DropDownList1.Items.FindByValue("").Selected = true;
     }
 
@@ -184,11 +184,11 @@ public class Conn
         pds.AllowPaging = true;
         pds.PageSize = 10;
         int curpage;
-        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        if (HttpContext.Current.Request.QueryString[StringTable.Get(17710)] != null)
         {
             try
             {
-                curpage = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+                curpage = Convert.ToInt32(HttpContext.Current.Request.QueryString[StringTable.Get(17710)]);
             }
             catch
             {
@@ -214,11 +214,11 @@ public class Conn
         }
         if (totalpagecount == 0)
         {
-            fenye.Text = Locs.Get(17722);
+            fenye.Text = StringTable.Get(17722);
         }
         else
         {
-            fenye.Text = Locs.Get(17738) + totalpagecount + Locs.Get(17794) + message + Locs.Get(17814) + url + Locs.Get(17894) + curpage.ToString() + Locs.Get(17902) + pagecount.ToString() + Locs.Get(17908);
+            fenye.Text = StringTable.Get(17738) + totalpagecount + StringTable.Get(17794) + message + StringTable.Get(17814) + url + StringTable.Get(17894) + curpage.ToString() + StringTable.Get(17902) + pagecount.ToString() + StringTable.Get(17908);
         }
         Repeater1.DataSource = pds;
         Repeater1.DataBind();
@@ -233,11 +233,11 @@ public class Conn
         pds.DataSource = ds.Tables[0].DefaultView;
         pds.AllowPaging = true;
         pds.PageSize = 10;
-        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        if (HttpContext.Current.Request.QueryString[StringTable.Get(17710)] != null)
         {
             try
             {
-                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[StringTable.Get(17710)]);
             }
             catch
             {
@@ -257,29 +257,29 @@ public class Conn
         {
             pagecount = totalpagecount / pagesize + 1;
         }
-        fenye.Text = fenye.Text + Locs.Get(17934);
+        fenye.Text = fenye.Text + StringTable.Get(17934);
         int min = page - 4 < 1 ? 1 : page - 4;
         int max = page + 4 > pagecount ? pagecount : page + 4;
         if (min > 1)
         {
-            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + url + Locs.Get(18024) + 1 + Locs.Get(18030);
+            fenye.Text = fenye.Text + StringTable.Get(17976) + HttpContext.Current.Request.Url.Host + StringTable.Get(18014) + url + StringTable.Get(18024) + 1 + StringTable.Get(18030);
         }
         for (int i = min; i < max + 1; i++)
         {
             if (page == i)
             {
-                fenye.Text = fenye.Text + Locs.Get(18090) + i + Locs.Get(18154);
+                fenye.Text = fenye.Text + StringTable.Get(18090) + i + StringTable.Get(18154);
             }
             else
             {
-                fenye.Text = fenye.Text + Locs.Get(18168) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + url + Locs.Get(18024) + i + Locs.Get(18204) + i + Locs.Get(18154);
+                fenye.Text = fenye.Text + StringTable.Get(18168) + HttpContext.Current.Request.Url.Host + StringTable.Get(18014) + url + StringTable.Get(18024) + i + StringTable.Get(18204) + i + StringTable.Get(18154);
             }
         }
         if (pagecount > max)
         {
-            fenye.Text = fenye.Text + Locs.Get(18222) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + url + Locs.Get(18024) + pagecount + Locs.Get(18204) + pagecount + Locs.Get(18154);
+            fenye.Text = fenye.Text + StringTable.Get(18222) + HttpContext.Current.Request.Url.Host + StringTable.Get(18014) + url + StringTable.Get(18024) + pagecount + StringTable.Get(18204) + pagecount + StringTable.Get(18154);
         }
-        fenye.Text = fenye.Text + Locs.Get(18298);
+        fenye.Text = fenye.Text + StringTable.Get(18298);
         Repeater1.DataSource = pds;
         Repeater1.DataBind();
     }
@@ -294,12 +294,12 @@ public class Conn
         ds = this.Xiandatads(sql, parameters);
         pds.DataSource = ds.Tables[0].DefaultView;
         pds.AllowPaging = true;
-        pds.PageSize = Convert.ToInt32(AppConfig.Settings[Locs.Get(4896)].Value);
-        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        pds.PageSize = Convert.ToInt32(AppConfig.Settings[StringTable.Get(4896)].Value);
+        if (HttpContext.Current.Request.QueryString[StringTable.Get(17710)] != null)
         {
             try
             {
-                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[StringTable.Get(17710)]);
             }
             catch
             {
@@ -319,29 +319,29 @@ public class Conn
         {
             pagecount = totalpagecount / pagesize + 1;
         }
-        fenye.Text = fenye.Text + Locs.Get(17934);
+        fenye.Text = fenye.Text + StringTable.Get(17934);
         int min = page - 4 < 1 ? 1 : page - 4;
         int max = page + 4 > pagecount ? pagecount : page + 4;
         if (min > 1)
         {
-            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + keywords + Locs.Get(18030);
+            fenye.Text = fenye.Text + StringTable.Get(17976) + HttpContext.Current.Request.Url.Host + StringTable.Get(11688) + word + StringTable.Get(11688) + keywords + StringTable.Get(18030);
         }
         for (int i = min; i < max + 1; i++)
         {
             if (page == i)
             {
-                fenye.Text = fenye.Text + Locs.Get(18090) + i + Locs.Get(18154);
+                fenye.Text = fenye.Text + StringTable.Get(18090) + i + StringTable.Get(18154);
             }
             else
             {
-                fenye.Text = fenye.Text + Locs.Get(18168) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + keywords + Locs.Get(18024) + i + Locs.Get(18314) + i + Locs.Get(18154);
+                fenye.Text = fenye.Text + StringTable.Get(18168) + HttpContext.Current.Request.Url.Host + StringTable.Get(11688) + word + StringTable.Get(11688) + keywords + StringTable.Get(18024) + i + StringTable.Get(18314) + i + StringTable.Get(18154);
             }
         }
         if (pagecount > max)
         {
-            fenye.Text = fenye.Text + Locs.Get(18222) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + keywords + Locs.Get(18024) + pagecount + Locs.Get(18314) + pagecount + Locs.Get(18154);
+            fenye.Text = fenye.Text + StringTable.Get(18222) + HttpContext.Current.Request.Url.Host + StringTable.Get(11688) + word + StringTable.Get(11688) + keywords + StringTable.Get(18024) + pagecount + StringTable.Get(18314) + pagecount + StringTable.Get(18154);
         }
-        fenye.Text = fenye.Text + Locs.Get(18298);
+        fenye.Text = fenye.Text + StringTable.Get(18298);
         Repeater1.DataSource = pds;
         Repeater1.DataBind();
     }
@@ -354,12 +354,12 @@ public class Conn
         ds = this.Xiandatads(sql);
         pds.DataSource = ds.Tables[0].DefaultView;
         pds.AllowPaging = true;
-        pds.PageSize = Convert.ToInt32(AppConfig.Settings[Locs.Get(4766)].Value);
-        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        pds.PageSize = Convert.ToInt32(AppConfig.Settings[StringTable.Get(4766)].Value);
+        if (HttpContext.Current.Request.QueryString[StringTable.Get(17710)] != null)
         {
             try
             {
-                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[StringTable.Get(17710)]);
             }
             catch
             {
@@ -379,29 +379,29 @@ public class Conn
         {
             pagecount = totalpagecount / pagesize + 1;
         }
-        fenye.Text = fenye.Text + Locs.Get(17934);
+        fenye.Text = fenye.Text + StringTable.Get(17934);
         int min = page - 4 < 1 ? 1 : page - 4;
         int max = page + 4 > pagecount ? pagecount : page + 4;
         if (min > 1)
         {
-            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + tagid + Locs.Get(18030);
+            fenye.Text = fenye.Text + StringTable.Get(17976) + HttpContext.Current.Request.Url.Host + StringTable.Get(11688) + word + StringTable.Get(11688) + tagid + StringTable.Get(18030);
         }
         for (int i = min; i < max + 1; i++)
         {
             if (page == i)
             {
-                fenye.Text = fenye.Text + Locs.Get(18090) + i + Locs.Get(18154);
+                fenye.Text = fenye.Text + StringTable.Get(18090) + i + StringTable.Get(18154);
             }
             else
             {
-                fenye.Text = fenye.Text + Locs.Get(18168) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + tagid + Locs.Get(18024) + i + Locs.Get(18314) + i + Locs.Get(18154);
+                fenye.Text = fenye.Text + StringTable.Get(18168) + HttpContext.Current.Request.Url.Host + StringTable.Get(11688) + word + StringTable.Get(11688) + tagid + StringTable.Get(18024) + i + StringTable.Get(18314) + i + StringTable.Get(18154);
             }
         }
         if (pagecount > max)
         {
-            fenye.Text = fenye.Text + Locs.Get(18222) + HttpContext.Current.Request.Url.Host + Locs.Get(11688) + word + Locs.Get(11688) + tagid + Locs.Get(18024) + pagecount + Locs.Get(18314) + pagecount + Locs.Get(18154);
+            fenye.Text = fenye.Text + StringTable.Get(18222) + HttpContext.Current.Request.Url.Host + StringTable.Get(11688) + word + StringTable.Get(11688) + tagid + StringTable.Get(18024) + pagecount + StringTable.Get(18314) + pagecount + StringTable.Get(18154);
         }
-        fenye.Text = fenye.Text + Locs.Get(18298);
+        fenye.Text = fenye.Text + StringTable.Get(18298);
         Repeater1.DataSource = pds;
         Repeater1.DataBind();
     }
@@ -415,11 +415,11 @@ public class Conn
         pds.DataSource = ds.Tables[0].DefaultView;
         pds.AllowPaging = true;
         pds.PageSize = 8;
-        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        if (HttpContext.Current.Request.QueryString[StringTable.Get(17710)] != null)
         {
             try
             {
-                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[StringTable.Get(17710)]);
             }
             catch
             {
@@ -439,29 +439,29 @@ public class Conn
         {
             pagecount = totalpagecount / pagesize + 1;
         }
-        fenye.Text = fenye.Text + Locs.Get(17934);
+        fenye.Text = fenye.Text + StringTable.Get(17934);
         int min = page - 4 < 1 ? 1 : page - 4;
         int max = page + 4 > pagecount ? pagecount : page + 4;
         if (min > 1)
         {
-            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + tagid + Locs.Get(18030);
+            fenye.Text = fenye.Text + StringTable.Get(17976) + HttpContext.Current.Request.Url.Host + StringTable.Get(18014) + word + StringTable.Get(11688) + tagid + StringTable.Get(18030);
         }
         for (int i = min; i < max + 1; i++)
         {
             if (page == i)
             {
-                fenye.Text = fenye.Text + Locs.Get(18090) + i + Locs.Get(18154);
+                fenye.Text = fenye.Text + StringTable.Get(18090) + i + StringTable.Get(18154);
             }
             else
             {
-                fenye.Text = fenye.Text + Locs.Get(18168) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + tagid + Locs.Get(18024) + i + Locs.Get(18314) + i + Locs.Get(18154);
+                fenye.Text = fenye.Text + StringTable.Get(18168) + HttpContext.Current.Request.Url.Host + StringTable.Get(18014) + word + StringTable.Get(11688) + tagid + StringTable.Get(18024) + i + StringTable.Get(18314) + i + StringTable.Get(18154);
             }
         }
         if (pagecount > max)
         {
-            fenye.Text = fenye.Text + Locs.Get(18222) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + tagid + Locs.Get(18024) + pagecount + Locs.Get(18314) + pagecount + Locs.Get(18154);
+            fenye.Text = fenye.Text + StringTable.Get(18222) + HttpContext.Current.Request.Url.Host + StringTable.Get(18014) + word + StringTable.Get(11688) + tagid + StringTable.Get(18024) + pagecount + StringTable.Get(18314) + pagecount + StringTable.Get(18154);
         }
-        fenye.Text = fenye.Text + Locs.Get(18298);
+        fenye.Text = fenye.Text + StringTable.Get(18298);
         Repeater1.DataSource = pds;
         Repeater1.DataBind();
     }
@@ -476,11 +476,11 @@ public class Conn
         pds.DataSource = ds.Tables[0].DefaultView;
         pds.AllowPaging = true;
         pds.PageSize = 8;
-        if (HttpContext.Current.Request.QueryString[Locs.Get(17710)] != null)
+        if (HttpContext.Current.Request.QueryString[StringTable.Get(17710)] != null)
         {
             try
             {
-                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[Locs.Get(17710)]);
+                page = Convert.ToInt32(HttpContext.Current.Request.QueryString[StringTable.Get(17710)]);
             }
             catch
             {
@@ -500,29 +500,29 @@ public class Conn
         {
             pagecount = totalpagecount / pagesize + 1;
         }
-        fenye.Text = fenye.Text + Locs.Get(17934);
+        fenye.Text = fenye.Text + StringTable.Get(17934);
         int min = page - 4 < 1 ? 1 : page - 4;
         int max = page + 4 > pagecount ? pagecount : page + 4;
         if (min > 1)
         {
-            fenye.Text = fenye.Text + Locs.Get(17976) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + keywords + Locs.Get(18030);
+            fenye.Text = fenye.Text + StringTable.Get(17976) + HttpContext.Current.Request.Url.Host + StringTable.Get(18014) + word + StringTable.Get(11688) + keywords + StringTable.Get(18030);
         }
         for (int i = min; i < max + 1; i++)
         {
             if (page == i)
             {
-                fenye.Text = fenye.Text + Locs.Get(18090) + i + Locs.Get(18154);
+                fenye.Text = fenye.Text + StringTable.Get(18090) + i + StringTable.Get(18154);
             }
             else
             {
-                fenye.Text = fenye.Text + Locs.Get(18168) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + keywords + Locs.Get(18024) + i + Locs.Get(18314) + i + Locs.Get(18154);
+                fenye.Text = fenye.Text + StringTable.Get(18168) + HttpContext.Current.Request.Url.Host + StringTable.Get(18014) + word + StringTable.Get(11688) + keywords + StringTable.Get(18024) + i + StringTable.Get(18314) + i + StringTable.Get(18154);
             }
         }
         if (pagecount > max)
         {
-            fenye.Text = fenye.Text + Locs.Get(18222) + HttpContext.Current.Request.Url.Host + Locs.Get(18014) + word + Locs.Get(11688) + keywords + Locs.Get(18024) + pagecount + Locs.Get(18314) + pagecount + Locs.Get(18154);
+            fenye.Text = fenye.Text + StringTable.Get(18222) + HttpContext.Current.Request.Url.Host + StringTable.Get(18014) + word + StringTable.Get(11688) + keywords + StringTable.Get(18024) + pagecount + StringTable.Get(18314) + pagecount + StringTable.Get(18154);
         }
-        fenye.Text = fenye.Text + Locs.Get(18298);
+        fenye.Text = fenye.Text + StringTable.Get(18298);
         Repeater1.DataSource = pds;
         Repeater1.DataBind();
     }

@@ -15,29 +15,29 @@ public partial class admin_clearkeywords : System.Web.UI.Page
     protected void Page_Load(object sender, EventArgs e)
     {
         #region 管理员权限判断
-        if (Conn.Adminuser(Request.Cookies[ByTool.v("0")]) == null)
+        if (Conn.Adminuser(Request.Cookies[StringTable.Get(0)]) == null)
         {
-            Response.Write(ByTool.v("22"));
+            Response.Write(StringTable.Get(22));
             Response.End();
         }
-        else if (Convert.ToInt32(conn.Countadmin(Conn.Adminuser(Request.Cookies[ByTool.v("0")]))) == 0)
+        else if (Convert.ToInt32(conn.Countadmin(Conn.Adminuser(Request.Cookies[StringTable.Get(0)]))) == 0)
         {
-            Response.Write(ByTool.v("22"));
+            Response.Write(StringTable.Get(22));
             Response.End();
         } 
         #endregion 
         if (!Page.IsPostBack)
         {
-            Button1.Attributes.Add(ByTool.v("698"), ByTool.v("17078"));
+            Button1.Attributes.Add(StringTable.Get(698), StringTable.Get(17078));
         }
     }
     protected void Button1_Click(object sender, EventArgs e)
     {
         XmlDocument xmlDoc = new XmlDocument();
-        xmlDoc.Load(System.Web.HttpContext.Current.Server.MapPath(ByTool.v("17140")));
-        XmlNodeList xnl = xmlDoc.SelectNodes(ByTool.v("17180"));
+        xmlDoc.Load(System.Web.HttpContext.Current.Server.MapPath(StringTable.Get(17140)));
+        XmlNodeList xnl = xmlDoc.SelectNodes(StringTable.Get(17180));
         xnl[0].SelectSingleNode(DropDownList1.SelectedValue.ToString()).InnerText = Clean.Encode(codetext.Text);
-        xmlDoc.Save(System.Web.HttpContext.Current.Server.MapPath(ByTool.v("17140")));
+        xmlDoc.Save(System.Web.HttpContext.Current.Server.MapPath(StringTable.Get(17140)));
         Jscript.Url(Request.Url.AbsoluteUri);
     }
   
@@ -46,8 +46,8 @@ public partial class admin_clearkeywords : System.Web.UI.Page
     if (DropDownList1.SelectedValue != "")
             {
                 XmlDocument xmlDoc = new XmlDocument();
-                xmlDoc.Load(System.Web.HttpContext.Current.Server.MapPath(ByTool.v("17140")));
-                XmlNodeList xnl = xmlDoc.SelectNodes(ByTool.v("17180"));              
+                xmlDoc.Load(System.Web.HttpContext.Current.Server.MapPath(StringTable.Get(17140)));
+                XmlNodeList xnl = xmlDoc.SelectNodes(StringTable.Get(17180));              
                 codetext.Text = Clean.Decode(xnl[0].SelectSingleNode(DropDownList1.SelectedValue.ToString()).InnerText);
                 
             }

@@ -41,27 +41,27 @@ public partial class install_default : System.Web.UI.Page
         {
             System.Configuration.Configuration cfa = System.Web.Configuration.WebConfigurationManager.OpenWebConfiguration(System.Web.HttpContext.Current.Request.ApplicationPath);
             AppSettingsSection appSettings = cfa.AppSettings;
-            KeyValueConfigurationElement add = appSettings.Settings[ByTool.v("17204")];
+            KeyValueConfigurationElement add = appSettings.Settings[StringTable.Get(17204)];
            
-            add.Value = ByTool.v("17216") + sqlip.Text.ToString() + ByTool.v("17234") + sqldata.Text.ToString()+ByTool.v("17258") + sqlsa.Text.ToString()+ByTool.v("17280") + sqlpass.Text.ToString();
+            add.Value = StringTable.Get(17216) + sqlip.Text.ToString() + StringTable.Get(17234) + sqldata.Text.ToString()+StringTable.Get(17258) + sqlsa.Text.ToString()+StringTable.Get(17280) + sqlpass.Text.ToString();
              
             cfa.Save();
             #endregion
             #region 建表
-            string tb = t.Textpath(ByTool.v("17304"));
+            string tb = t.Textpath(StringTable.Get(17304));
            
             conn.Cmd(tb);
           
             #endregion 
             #region 管理员账号密码
             string un = Clean.Encode(adminuser.Text.ToString());
-            string pw = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Text), ByTool.v("6596"));
-            conn.Cmd(ByTool.v("6606") + un + ByTool.v("3990") + pw + ByTool.v("4018"));
+            string pw = System.Web.Security.FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Text), StringTable.Get(6596));
+            conn.Cmd(StringTable.Get(6606) + un + StringTable.Get(3990) + pw + StringTable.Get(4018));
             #endregion
-            Jscript.Alert(ByTool.v("17342"));
-            Jscript.Url(ByTool.v("17362"));
+            Jscript.Alert(StringTable.Get(17342));
+            Jscript.Url(StringTable.Get(17362));
         }
-        catch { Jscript.Alert(ByTool.v("17384")); Jscript.Url(ByTool.v("17362")); }
+        catch { Jscript.Alert(StringTable.Get(17384)); Jscript.Url(StringTable.Get(17362)); }
     }
 
     /// <summary>

@@ -16,9 +16,9 @@ public partial class admin_default : System.Web.UI.Page
     {
         if (!Page.IsPostBack)
         {
-            if (Conn.Adminuser(Request.Cookies[ByTool.v("0")]) == null)
+            if (Conn.Adminuser(Request.Cookies[StringTable.Get(0)]) == null)
             {
-                Response.Write(ByTool.v("22"));
+                Response.Write(StringTable.Get(22));
             }
             
           

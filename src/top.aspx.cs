@@ -13,17 +13,17 @@ public partial class admin_top : System.Web.UI.Page
     {
         if (!Page.IsPostBack)
         {
-            if (Conn.Adminuser(Request.Cookies[ByTool.v("0")]) == null)
+            if (Conn.Adminuser(Request.Cookies[StringTable.Get(0)]) == null)
             {
-                Response.Write(ByTool.v("22"));
+                Response.Write(StringTable.Get(22));
                 return;
             }
-            username.Text = Clean.Encode(Conn.Adminuser(Request.Cookies[ByTool.v("0")]));
+            username.Text = Clean.Encode(Conn.Adminuser(Request.Cookies[StringTable.Get(0)]));
 
         }
     }
     protected void LinkButton1_Click(object sender, EventArgs e)
     {
-        Response.Write(ByTool.v("22"));
+        Response.Write(StringTable.Get(22));
     }
 }

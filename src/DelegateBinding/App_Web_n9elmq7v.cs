@@ -56,26 +56,26 @@ public string appkey{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime
     {
         if (!this.Page.IsPostBack)
         {
-            int typeid = System.Convert.ToInt32(Clean.Encode(Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(1278)].ToString()));
+            int typeid = System.Convert.ToInt32(Clean.Encode(Request.QueryString[StringTable.Get(1278)].ToString()));
 
-            string userAgent = Request.ServerVariables[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23902)];
-            string refererSite = Request.Headers[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23936)];
-            System.Text.RegularExpressions.Regex HTTP_REFERERReg = new System.Text.RegularExpressions.Regex(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23960), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
-            System.Text.RegularExpressions.Regex HTTP_USER_AGENTReg = new System.Text.RegularExpressions.Regex(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(24516), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
+            string userAgent = Request.ServerVariables[StringTable.Get(23902)];
+            string refererSite = Request.Headers[StringTable.Get(23936)];
+            System.Text.RegularExpressions.Regex HTTP_REFERERReg = new System.Text.RegularExpressions.Regex(StringTable.Get(23960), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
+            System.Text.RegularExpressions.Regex HTTP_USER_AGENTReg = new System.Text.RegularExpressions.Regex(StringTable.Get(24516), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
             if (!string.IsNullOrEmpty(userAgent) && (HTTP_REFERERReg.IsMatch(userAgent) || (userAgent.Length >= 4 && HTTP_USER_AGENTReg.IsMatch(userAgent.Substring(0, 4)))))
             {
-                Response.Redirect(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(27738)); 
+                Response.Redirect(StringTable.Get(27738)); 
             }
 
 
 
             conn.ConnOpen();
             int nowpageno = 1;
-            if (System.Web.HttpContext.Current.Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(17710)] != null)
+            if (System.Web.HttpContext.Current.Request.QueryString[StringTable.Get(17710)] != null)
             {
                 try
                 {                    
-                    nowpageno = System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(17710)]);
+                    nowpageno = System.Convert.ToInt32(System.Web.HttpContext.Current.Request.QueryString[StringTable.Get(17710)]);
                 }
                 catch
                 {
@@ -84,47 +84,47 @@ public string appkey{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime
             }
             try
             {
-                System.Data.SqlClient.SqlCommand cmdsite = new System.Data.SqlClient.SqlCommand(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(4362) + Request.Url.Host + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(1736), conn.conn);
+                System.Data.SqlClient.SqlCommand cmdsite = new System.Data.SqlClient.SqlCommand(StringTable.Get(4362) + Request.Url.Host + StringTable.Get(1736), conn.conn);
                 System.Data.SqlClient.SqlDataReader dr1 = cmdsite.ExecuteReader();
                 while (dr1.Read())
                 {
-                    siteid = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(13850)].ToString();
-                    pid = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(14094)].ToString();
-                    appkey = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(4436)].ToString();
-                    siteurl = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(270)].ToString();
-                    website = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(7170)].ToString();
-                    skin = dr1[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(14144)].ToString(); 
+                    siteid = dr1[StringTable.Get(13850)].ToString();
+                    pid = dr1[StringTable.Get(14094)].ToString();
+                    appkey = dr1[StringTable.Get(4436)].ToString();
+                    siteurl = dr1[StringTable.Get(270)].ToString();
+                    website = dr1[StringTable.Get(7170)].ToString();
+                    skin = dr1[StringTable.Get(14144)].ToString(); 
                 }
                 dr1.Close();
                 dr1.Dispose();
                  
-                System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(36284) + typeid + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(11656) + Request.Url.Host + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(1736), conn.conn);
+                System.Data.SqlClient.SqlCommand cmd = new System.Data.SqlClient.SqlCommand(StringTable.Get(36284) + typeid + StringTable.Get(11656) + Request.Url.Host + StringTable.Get(1736), conn.conn);
                 System.Data.SqlClient.SqlDataReader dr = cmd.ExecuteReader();
                 while (dr.Read())
                 {
-                    if (Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(17710)] != null)
-                    { classname = dr[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(2826)].ToString() + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(34718)+ nowpageno + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(34726); }
+                    if (Request.QueryString[StringTable.Get(17710)] != null)
+                    { classname = dr[StringTable.Get(2826)].ToString() + StringTable.Get(34718)+ nowpageno + StringTable.Get(34726); }
                     else
-                    { classname = dr[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(2826)].ToString(); }
-                    classkeywords =  dr[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(2848)].ToString();
-                    classdescription = dr[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(2878)].ToString();
+                    { classname = dr[StringTable.Get(2826)].ToString(); }
+                    classkeywords =  dr[StringTable.Get(2848)].ToString();
+                    classdescription = dr[StringTable.Get(2878)].ToString();
                 }
                 dr.Close();
                 dr.Dispose();
 
-                System.Data.SqlClient.SqlCommand cmd22 = new System.Data.SqlClient.SqlCommand(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(36898) + Request.Url.Host + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37020) + typeid + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23384), conn.conn);
+                System.Data.SqlClient.SqlCommand cmd22 = new System.Data.SqlClient.SqlCommand(StringTable.Get(36898) + Request.Url.Host + StringTable.Get(37020) + typeid + StringTable.Get(23384), conn.conn);
                 System.Data.SqlClient.SqlDataAdapter da22 = new System.Data.SqlClient.SqlDataAdapter();
                 da22.SelectCommand = cmd22;
                 System.Data.DataSet ds22 = new System.Data.DataSet();
-                da22.Fill(ds22, xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23432));
-                if (ds22.Tables[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23432)].Rows.Count > 0)
+                da22.Fill(ds22, StringTable.Get(23432));
+                if (ds22.Tables[StringTable.Get(23432)].Rows.Count > 0)
                 {
-                    this.tags.Text+=xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(30880);
-                    for (int i = 0; i < ds22.Tables[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23432)].Rows.Count; i++)
+                    this.tags.Text+=StringTable.Get(30880);
+                    for (int i = 0; i < ds22.Tables[StringTable.Get(23432)].Rows.Count; i++)
                     {
-                        this.tags.Text += xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(18168) + System.Web.HttpContext.Current.Request.Url.Host + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23446) + ds22.Tables[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23432)].Rows[i][xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(1278)].ToString() + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(30066) + ds22.Tables[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(23432)].Rows[i][xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(2826)].ToString() + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(30714);
+                        this.tags.Text += StringTable.Get(18168) + System.Web.HttpContext.Current.Request.Url.Host + StringTable.Get(23446) + ds22.Tables[StringTable.Get(23432)].Rows[i][StringTable.Get(1278)].ToString() + StringTable.Get(30066) + ds22.Tables[StringTable.Get(23432)].Rows[i][StringTable.Get(2826)].ToString() + StringTable.Get(30714);
                     }
-                    this.tags.Text += xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(18298);
+                    this.tags.Text += StringTable.Get(18298);
                 }
             }
 
@@ -135,8 +135,8 @@ public string appkey{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime
             {
                 conn.ConnClose();
             }  
-           Ph1.Controls.Add(this.TemplateControl.LoadControl(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(19190) + skin + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37092)));
-           Ph2.Controls.Add(this.TemplateControl.LoadControl(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(19190) + skin + xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(28142)));
+           Ph1.Controls.Add(this.TemplateControl.LoadControl(StringTable.Get(19190) + skin + StringTable.Get(37092)));
+           Ph2.Controls.Add(this.TemplateControl.LoadControl(StringTable.Get(19190) + skin + StringTable.Get(28142)));
          }
     }
 protected System.Web.Profile.DefaultProfile Profile {
@@ -178,18 +178,18 @@ public class web_spic : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
     protected void Page_Load(object sender, System.EventArgs e)
     {        if (!this.Page.IsPostBack)
         {
-            if (Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(16954)] == null) { Jscript.Url(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37120)); return; }
+            if (Request.QueryString[StringTable.Get(16954)] == null) { Jscript.Url(StringTable.Get(37120)); return; }
             
-            int pid = System.Convert.ToInt32(Clean.Encode(Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(16954)].ToString()));
-            int W = System.Convert.ToInt32(Clean.Encode(Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37172)].ToString()));
-            int H = System.Convert.ToInt32(Clean.Encode(Request.QueryString[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37178)].ToString()));            
+            int pid = System.Convert.ToInt32(Clean.Encode(Request.QueryString[StringTable.Get(16954)].ToString()));
+            int W = System.Convert.ToInt32(Clean.Encode(Request.QueryString[StringTable.Get(37172)].ToString()));
+            int H = System.Convert.ToInt32(Clean.Encode(Request.QueryString[StringTable.Get(37178)].ToString()));            
             string picname = "";
-            conn.Xiandatadr(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37184) + pid);
+            conn.Xiandatadr(StringTable.Get(37184) + pid);
             try
             {
                 if (conn.dr.Read())
                 {
-                    picname = conn.dr[xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(16976)].ToString();
+                    picname = conn.dr[StringTable.Get(16976)].ToString();
                     conn.dr.Close();
                     conn.ConnClose();
                 }
@@ -200,10 +200,10 @@ public class web_spic : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
                 conn.ConnClose();
             }
 
-            if (picname.Contains(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(20922)))
-            { pc.CreateThumbnail(W, H, picname, xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(20954)); }
+            if (picname.Contains(StringTable.Get(20922)))
+            { pc.CreateThumbnail(W, H, picname, StringTable.Get(20954)); }
             else
-            {  pc.CreateThumbnail(W, H, Server.MapPath(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(11688) + picname), xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(20954)); }
+            {  pc.CreateThumbnail(W, H, Server.MapPath(StringTable.Get(11688) + picname), StringTable.Get(20954)); }
         }
     }
 protected System.Web.Profile.DefaultProfile Profile {

@@ -27,7 +27,7 @@ namespace Protection
                 shown = true;
                 try
                 {
-                    System.Windows.Forms.MessageBox.Show(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37292));
+                    System.Windows.Forms.MessageBox.Show(StringTable.Get(37292));
                 }
                 catch
                 {
@@ -37,7 +37,7 @@ namespace Protection
                     {
                         if (System.Web.HttpContext.Current != null && System.Web.HttpContext.Current.Response != null)
                         {
-                            System.Web.HttpContext.Current.Response.Write(xHpfEIQBN5FfoQvYFq.zr32W3YujJ5PtW54nn.QrvWNt5MBK(37458));
+                            System.Web.HttpContext.Current.Response.Write(StringTable.Get(37458));
                         }
                     }
                     catch
