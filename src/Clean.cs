@@ -14,7 +14,6 @@ public class Clean
     /// </summary>
     public static int Upnews;
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     public Clean()
 	{
 	}

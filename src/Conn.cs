@@ -7,7 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.Configuration;
 using System.Runtime;
-using System.Runtime.CompilerServices;
 using System.Configuration;
 
 public class Conn
@@ -22,13 +21,11 @@ public class Conn
     public DataView dv;
     public string _url;
 
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public Conn()
     {
         _url = StringTable.Get(17430) + HttpContext.Current.Request.Url.Host + StringTable.Get(17526) + HttpContext.Current.Server.UrlEncode(Powered.powered) + StringTable.Get(17550) + HttpContext.Current.Server.UrlEncode(Powered.banben);
     }
 
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public void ConnOpen()
     {
         Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
@@ -45,14 +42,12 @@ public class Conn
         }
 
     }
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public void ConnClose()
     {
         conn.Close();
         conn.Dispose();
     }
 
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public void Cmd(string strcmd)
     {
         this.ConnOpen();
@@ -66,7 +61,6 @@ public class Conn
             this.ConnClose();
         }
     }
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public int Cmdid(string strcmd)
     {
         this.ConnOpen();
@@ -83,7 +77,6 @@ public class Conn
         }
     }
 
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public int Countadmin(string adminuser)
     {
         this.ConnOpen();
@@ -114,7 +107,6 @@ public class Conn
             return null;
         }
     }
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public void Drop(DropDownList DropDownList1, string strsql, string strtext, string strword)
     {
         this.Xiandatads(strsql);
@@ -127,7 +119,6 @@ public class Conn
     }
 
     //绑定数据源
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public SqlDataReader Xiandatadr(string strcmd)
     {
         this.ConnOpen();
@@ -135,7 +126,6 @@ public class Conn
         dr = comm.ExecuteReader();
         return dr;
     }
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public DataSet Xiandatads(string strcmd, params SqlParameter[] parameters)
     {
         this.ConnOpen();
@@ -156,7 +146,6 @@ public class Conn
     }
 
 
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public int Count(string strcmd)
     {
         this.ConnOpen();
@@ -175,7 +164,6 @@ public class Conn
     }
 
 
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public void Rdata(Repeater Repeater1, Label fenye, string message, string sql, string url, params SqlParameter[] parameters)
     {
         PagedDataSource pds = new PagedDataSource();
@@ -225,7 +213,6 @@ public class Conn
     }
 
 
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public void Mdefault(Repeater Repeater1, Label fenye, string sql, string url, int page)
     {
         PagedDataSource pds = new PagedDataSource();
@@ -284,7 +271,6 @@ public class Conn
         Repeater1.DataBind();
     }
 
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public void Search(Repeater Repeater1, Label fenye, string sql, string keywords, string word, int page, params SqlParameter[] parameters)
     {
         keywords = HttpUtility.HtmlAttributeEncode(keywords);
@@ -345,7 +331,6 @@ public class Conn
         Repeater1.DataSource = pds;
         Repeater1.DataBind();
     }
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public void Tags(Repeater Repeater1, Label fenye, string sql, int tagid, string word, int page)
     {
         Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
@@ -405,7 +390,6 @@ public class Conn
         Repeater1.DataSource = pds;
         Repeater1.DataBind();
     }
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public void Mlist(Repeater Repeater1, Label fenye, string sql, int tagid, string word, int page)
     {
         Configuration config = WebConfigurationManager.OpenWebConfiguration(HttpContext.Current.Request.ApplicationPath);
@@ -465,7 +449,6 @@ public class Conn
         Repeater1.DataSource = pds;
         Repeater1.DataBind();
     }
-    [ MethodImpl(MethodImplOptions.NoInlining) ]
     public void Msearch(Repeater Repeater1, Label fenye, string sql, string keywords, string word, int page)
     {
         keywords = HttpUtility.HtmlAttributeEncode(keywords);

@@ -286,12 +286,10 @@ public partial class web_products : System.Web.UI.Page
 
     public string skin
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return this._skin;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             this._skin = value;
@@ -300,12 +298,10 @@ public partial class web_products : System.Web.UI.Page
 
     public string productname
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return this._productname;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             this._productname = value;
@@ -314,12 +310,10 @@ public partial class web_products : System.Web.UI.Page
 
     public string siteurl
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return this._siteurl;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             this._siteurl = value;
@@ -328,12 +322,10 @@ public partial class web_products : System.Web.UI.Page
 
     public string website
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return this._website;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             this._website = value;
@@ -342,12 +334,10 @@ public partial class web_products : System.Web.UI.Page
 
     public string siteid
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return this._siteid;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             this._siteid = value;
@@ -356,12 +346,10 @@ public partial class web_products : System.Web.UI.Page
 
     public string pid
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return this._pid;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             this._pid = value;
@@ -370,12 +358,10 @@ public partial class web_products : System.Web.UI.Page
 
     public string productprice
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return this._productprice;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             this._productprice = value;
@@ -384,12 +370,10 @@ public partial class web_products : System.Web.UI.Page
 
     public string productsum
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return this._productsum;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             this._productsum = value;
@@ -398,12 +382,10 @@ public partial class web_products : System.Web.UI.Page
 
     public string producturl
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return this._producturl;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             this._producturl = value;
@@ -412,12 +394,10 @@ public partial class web_products : System.Web.UI.Page
 
     public string productpic
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return this._productpic;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             this._productpic = value;
@@ -426,12 +406,10 @@ public partial class web_products : System.Web.UI.Page
 
     public string appkey
     {
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         get
         {
             return this._appkey;
         }
-        [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         set
         {
             this._appkey = value;

@@ -12,36 +12,36 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 public class web_classs : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
-public string skin{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return pVZCccjMif; }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { pVZCccjMif = value; }}        
+public string skin{ get { return pVZCccjMif; }
+    set { pVZCccjMif = value; }}        
     
     private string pVZCccjMif;
-    public string classname{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return IdeCAZMbju; }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { IdeCAZMbju = value; }}        
+    public string classname{ get { return IdeCAZMbju; }
+    set { IdeCAZMbju = value; }}        
     
 private string IdeCAZMbju;
-    public string classkeywords{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return norCT0BFHk; }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { norCT0BFHk = value; }}        
+    public string classkeywords{ get { return norCT0BFHk; }
+    set { norCT0BFHk = value; }}        
     
 private string norCT0BFHk;
-    public string classdescription{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return yX8CBqS5pv; }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { yX8CBqS5pv = value; }}        
+    public string classdescription{ get { return yX8CBqS5pv; }
+    set { yX8CBqS5pv = value; }}        
     
 private string yX8CBqS5pv;
-    public string siteurl{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return wjPCPVBXgv; }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { wjPCPVBXgv = value; }}        
+    public string siteurl{ get { return wjPCPVBXgv; }
+    set { wjPCPVBXgv = value; }}        
     
-public string website{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return PmkC3TtjSE; }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { PmkC3TtjSE = value; }}        
+public string website{ get { return PmkC3TtjSE; }
+    set { PmkC3TtjSE = value; }}        
     
-public string siteid{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return seRCw7nKWs; }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { seRCw7nKWs = value; }}        
+public string siteid{ get { return seRCw7nKWs; }
+    set { seRCw7nKWs = value; }}        
     
-public string pid{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return vvgCpi5MGG; }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { vvgCpi5MGG = value; }}        
+public string pid{ get { return vvgCpi5MGG; }
+    set { vvgCpi5MGG = value; }}        
     
-public string appkey{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]get { return HoQCv8kkvE; }
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]set { HoQCv8kkvE = value; }}        
+public string appkey{ get { return HoQCv8kkvE; }
+    set { HoQCv8kkvE = value; }}        
     protected System.Web.UI.WebControls.Label tags;
     protected System.Web.UI.WebControls.PlaceHolder Ph1;
     protected System.Web.UI.WebControls.PlaceHolder Ph2;
@@ -50,7 +50,6 @@ public string appkey{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime
     
         
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     
     protected void Page_Load(object sender, System.EventArgs e)
     {
@@ -140,20 +139,18 @@ public string appkey{ [System.Runtime.CompilerServices.MethodImpl(System.Runtime
          }
     }
 protected System.Web.Profile.DefaultProfile Profile {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
                 return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
             }
         }
         
         protected System.Web.HttpApplication ApplicationInstance {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
                 return this.Context.ApplicationInstance;
             }
         }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public web_classs() {
+    public web_classs() {
         yP6NLqZUxhKcyfpkPa.y4eT1HarLxkdD5mlmv.rj9yk5lzDhi9Q();
         conn = new Conn();
     }
@@ -174,7 +171,6 @@ public class web_spic : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
     private Conn conn;
     private Publicconfig pc;
     
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
     protected void Page_Load(object sender, System.EventArgs e)
     {        if (!this.Page.IsPostBack)
         {
@@ -207,20 +203,18 @@ public class web_spic : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
         }
     }
 protected System.Web.Profile.DefaultProfile Profile {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
                 return ((System.Web.Profile.DefaultProfile)(this.Context.Profile));
             }
         }
         
         protected System.Web.HttpApplication ApplicationInstance {
-            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             get {
                 return this.Context.ApplicationInstance;
             }
         }
 
-    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public web_spic() {
+    public web_spic() {
         yP6NLqZUxhKcyfpkPa.y4eT1HarLxkdD5mlmv.rj9yk5lzDhi9Q();
         conn = new Conn();
 pc=new Publicconfig();}
@@ -233,7 +227,7 @@ namespace DelegateBinding {
         
         internal static System.Reflection.Module module;
         
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]internal static void BindFields(int typeToken) {
+        internal static void BindFields(int typeToken) {
             System.Type delegateType = module.ResolveType((33554432 + typeToken));
             System.Reflection.MethodInfo method;
             foreach (System.Reflection.FieldInfo field in delegateType.GetFields()) {
@@ -242,11 +236,11 @@ namespace DelegateBinding {
             }
         }
         
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]public DelegateLoader() {
+        public DelegateLoader() {
             yP6NLqZUxhKcyfpkPa.y4eT1HarLxkdD5mlmv.rj9yk5lzDhi9Q();
         }
         
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]static DelegateLoader() {
+        static DelegateLoader() {
             yP6NLqZUxhKcyfpkPa.y4eT1HarLxkdD5mlmv.rj9yk5lzDhi9Q();
             module = typeof(DelegateLoader).Assembly.ManifestModule;
         }
