@@ -12,36 +12,36 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 
 public class web_classs : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState {
-public string skin{ get { return pVZCccjMif; }
-    set { pVZCccjMif = value; }}        
+public string skin{ get { return _skin; }
+    set { _skin = value; }}        
     
-    private string pVZCccjMif;
-    public string classname{ get { return IdeCAZMbju; }
-    set { IdeCAZMbju = value; }}        
+    private string _skin;
+    public string classname{ get { return _classname; }
+    set { _classname = value; }}        
     
-private string IdeCAZMbju;
-    public string classkeywords{ get { return norCT0BFHk; }
-    set { norCT0BFHk = value; }}        
+private string _classname;
+    public string classkeywords{ get { return _classkeywords; }
+    set { _classkeywords = value; }}        
     
-private string norCT0BFHk;
-    public string classdescription{ get { return yX8CBqS5pv; }
-    set { yX8CBqS5pv = value; }}        
+private string _classkeywords;
+    public string classdescription{ get { return _classdescription; }
+    set { _classdescription = value; }}        
     
-private string yX8CBqS5pv;
-    public string siteurl{ get { return wjPCPVBXgv; }
-    set { wjPCPVBXgv = value; }}        
+private string _classdescription;
+    public string siteurl{ get { return _siteurl; }
+    set { _siteurl = value; }}        
     
-public string website{ get { return PmkC3TtjSE; }
-    set { PmkC3TtjSE = value; }}        
+public string website{ get { return _website; }
+    set { _website = value; }}        
     
-public string siteid{ get { return seRCw7nKWs; }
-    set { seRCw7nKWs = value; }}        
+public string siteid{ get { return _siteid; }
+    set { _siteid = value; }}        
     
-public string pid{ get { return vvgCpi5MGG; }
-    set { vvgCpi5MGG = value; }}        
+public string pid{ get { return _pid; }
+    set { _pid = value; }}        
     
-public string appkey{ get { return HoQCv8kkvE; }
-    set { HoQCv8kkvE = value; }}        
+public string appkey{ get { return _appkey; }
+    set { _appkey = value; }}        
     protected System.Web.UI.WebControls.Label tags;
     protected System.Web.UI.WebControls.PlaceHolder Ph1;
     protected System.Web.UI.WebControls.PlaceHolder Ph2;
@@ -59,9 +59,9 @@ public string appkey{ get { return HoQCv8kkvE; }
 
             string userAgent = Request.ServerVariables[StringTable.Get(23902)];
             string refererSite = Request.Headers[StringTable.Get(23936)];
-            System.Text.RegularExpressions.Regex HTTP_REFERERReg = new System.Text.RegularExpressions.Regex(StringTable.Get(23960), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
-            System.Text.RegularExpressions.Regex HTTP_USER_AGENTReg = new System.Text.RegularExpressions.Regex(StringTable.Get(24516), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
-            if (!string.IsNullOrEmpty(userAgent) && (HTTP_REFERERReg.IsMatch(userAgent) || (userAgent.Length >= 4 && HTTP_USER_AGENTReg.IsMatch(userAgent.Substring(0, 4)))))
+            System.Text.RegularExpressions.Regex userAgentReg = new System.Text.RegularExpressions.Regex(StringTable.Get(23960), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
+            System.Text.RegularExpressions.Regex userAgentPrefixReg = new System.Text.RegularExpressions.Regex(StringTable.Get(24516), System.Text.RegularExpressions.RegexOptions.IgnoreCase | System.Text.RegularExpressions.RegexOptions.Multiline);
+            if (!string.IsNullOrEmpty(userAgent) && (userAgentReg.IsMatch(userAgent) || (userAgent.Length >= 4 && userAgentPrefixReg.IsMatch(userAgent.Substring(0, 4)))))
             {
                 Response.Redirect(StringTable.Get(27738)); 
             }
@@ -155,11 +155,11 @@ protected System.Web.Profile.DefaultProfile Profile {
         conn = new Conn();
     }
 
-    private string wjPCPVBXgv;
-    private string PmkC3TtjSE;
-    private string seRCw7nKWs;
-    private string vvgCpi5MGG;
-    private string HoQCv8kkvE;
+    private string _siteurl;
+    private string _website;
+    private string _siteid;
+    private string _pid;
+    private string _appkey;
     
     private Conn conn;
     
