@@ -23,18 +23,18 @@ public partial class web_products : System.Web.UI.Page
     {
         if (!this.Page.IsPostBack)
         {
-            // A request without keyid, or with a value that is not an int, leaves num at 0, so no
+            // A request without keyid, or with a value that is not an int, leaves keyid at 0, so no
             // product is found and the page shows only the site's parts.
-            int num;
-            int.TryParse(Clean.Encode(Request.QueryString["keyid"] ?? ""), out num);
-            string text = Request.ServerVariables["HTTP_USER_AGENT"];
-            string text2 = Request.Headers["User-Agent"];
-            Regex regex = new Regex("(android|bb\\d+|meego).+mobile|avantgo|bada\\/|blackberry|blazer|compal|elaine|fennec|hiptop|iemobile|ip(hone|od)|iris|kindle|lge |maemo|midp|mmp|mobile.+firefox|netfront|opera m(ob|in)i|palm( os)?|phone|p(ixi|re)\\/|plucker|pocket|psp|series(4|6)0|symbian|treo|up\\.(browser|link)|vodafone|wap|windows ce|xda|xiino", RegexOptions.IgnoreCase | RegexOptions.Multiline);
-            Regex regex2 = new Regex("1207|6310|6590|3gso|4thp|50[1-6]i|770s|802s|a wa|abac|ac(er|oo|s\\-)|ai(ko|rn)|al(av|ca|co)|amoi|an(ex|ny|yw)|aptu|ar(ch|go)|as(te|us)|attw|au(di|\\-m|r |s )|avan|be(ck|ll|nq)|bi(lb|rd)|bl(ac|az)|br(e|v)w|bumb|bw\\-(n|u)|c55\\/|capi|ccwa|cdm\\-|cell|chtm|cldc|cmd\\-|co(mp|nd)|craw|da(it|ll|ng)|dbte|dc\\-s|devi|dica|dmob|do(c|p)o|ds(12|\\-d)|el(49|ai)|em(l2|ul)|er(ic|k0)|esl8|ez([4-7]0|os|wa|ze)|fetc|fly(\\-|_)|g1 u|g560|gene|gf\\-5|g\\-mo|go(\\.w|od)|gr(ad|un)|haie|hcit|hd\\-(m|p|t)|hei\\-|hi(pt|ta)|hp( i|ip)|hs\\-c|ht(c(\\-| |_|a|g|p|s|t)|tp)|hu(aw|tc)|i\\-(20|go|ma)|i230|iac( |\\-|\\/)|ibro|idea|ig01|ikom|im1k|inno|ipaq|iris|ja(t|v)a|jbro|jemu|jigs|kddi|keji|kgt( |\\/)|klon|kpt |kwc\\-|kyo(c|k)|le(no|xi)|lg( g|\\/(k|l|u)|50|54|e\\-|e\\/|\\-[a-w])|libw|lynx|m1\\-w|m3ga|m50\\/|ma(te|ui|xo)|mc(01|21|ca)|m\\-cr|me(rc|ri)|mi(o8|oa|ts)|mmef|mo(01|02|bi|de|do|t(\\-| |o|v)|zz)|mt(50|p1|v )|mwbp|mywa|n10[0-2]|n20[2-3]|n30(0|2)|n50(0|2|5)|n7(0(0|1)|10)|ne((c|m)\\-|on|tf|wf|wg|wt)|nok(6|i)|nzph|o2im|op(ti|wv)|oran|owg1|p800|pan(a|d|t)|pdxg|pg(13|\\-([1-8]|c))|phil|pire|pl(ay|uc)|pn\\-2|po(ck|rt|se)|prox|psio|pt\\-g|qa\\-a|qc(07|12|21|32|60|\\-[2-7]|i\\-)|qtek|r380|r600|raks|rim9|ro(ve|zo)|s55\\/|sa(ge|ma|mm|ms|ny|va)|sc(01|h\\-|oo|p\\-)|sdk\\/|se(c(\\-|0|1)|47|mc|nd|ri)|sgh\\-|shar|sie(\\-|m)|sk\\-0|sl(45|id)|sm(al|ar|b3|it|t5)|so(ft|ny)|sp(01|h\\-|v\\-|v )|sy(01|mb)|t2(18|50)|t6(00|10|18)|ta(gt|lk)|tcl\\-|tdg\\-|tel(i|m)|tim\\-|t\\-mo|to(pl|sh)|ts(70|m\\-|m3|m5)|tx\\-9|up(\\.b|g1|si)|utst|v400|v750|veri|vi(rg|te)|vk(40|5[0-3]|\\-v)|vm40|voda|vulc|vx(52|53|60|61|70|80|81|83|85|98)|w3c(\\-| )|webc|whit|wi(g |nc|nw)|wmlb|wonu|x700|xda(\\-|2|g)|yas\\-|your|zeto|zte\\-", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            int keyid;
+            int.TryParse(Clean.Encode(Request.QueryString["keyid"] ?? ""), out keyid);
+            string userAgent = Request.ServerVariables["HTTP_USER_AGENT"];
+            string userAgentHeader = Request.Headers["User-Agent"];
+            Regex userAgentReg = new Regex("(android|bb\\d+|meego).+mobile|avantgo|bada\\/|blackberry|blazer|compal|elaine|fennec|hiptop|iemobile|ip(hone|od)|iris|kindle|lge |maemo|midp|mmp|mobile.+firefox|netfront|opera m(ob|in)i|palm( os)?|phone|p(ixi|re)\\/|plucker|pocket|psp|series(4|6)0|symbian|treo|up\\.(browser|link)|vodafone|wap|windows ce|xda|xiino", RegexOptions.IgnoreCase | RegexOptions.Multiline);
+            Regex userAgentPrefixReg = new Regex("1207|6310|6590|3gso|4thp|50[1-6]i|770s|802s|a wa|abac|ac(er|oo|s\\-)|ai(ko|rn)|al(av|ca|co)|amoi|an(ex|ny|yw)|aptu|ar(ch|go)|as(te|us)|attw|au(di|\\-m|r |s )|avan|be(ck|ll|nq)|bi(lb|rd)|bl(ac|az)|br(e|v)w|bumb|bw\\-(n|u)|c55\\/|capi|ccwa|cdm\\-|cell|chtm|cldc|cmd\\-|co(mp|nd)|craw|da(it|ll|ng)|dbte|dc\\-s|devi|dica|dmob|do(c|p)o|ds(12|\\-d)|el(49|ai)|em(l2|ul)|er(ic|k0)|esl8|ez([4-7]0|os|wa|ze)|fetc|fly(\\-|_)|g1 u|g560|gene|gf\\-5|g\\-mo|go(\\.w|od)|gr(ad|un)|haie|hcit|hd\\-(m|p|t)|hei\\-|hi(pt|ta)|hp( i|ip)|hs\\-c|ht(c(\\-| |_|a|g|p|s|t)|tp)|hu(aw|tc)|i\\-(20|go|ma)|i230|iac( |\\-|\\/)|ibro|idea|ig01|ikom|im1k|inno|ipaq|iris|ja(t|v)a|jbro|jemu|jigs|kddi|keji|kgt( |\\/)|klon|kpt |kwc\\-|kyo(c|k)|le(no|xi)|lg( g|\\/(k|l|u)|50|54|e\\-|e\\/|\\-[a-w])|libw|lynx|m1\\-w|m3ga|m50\\/|ma(te|ui|xo)|mc(01|21|ca)|m\\-cr|me(rc|ri)|mi(o8|oa|ts)|mmef|mo(01|02|bi|de|do|t(\\-| |o|v)|zz)|mt(50|p1|v )|mwbp|mywa|n10[0-2]|n20[2-3]|n30(0|2)|n50(0|2|5)|n7(0(0|1)|10)|ne((c|m)\\-|on|tf|wf|wg|wt)|nok(6|i)|nzph|o2im|op(ti|wv)|oran|owg1|p800|pan(a|d|t)|pdxg|pg(13|\\-([1-8]|c))|phil|pire|pl(ay|uc)|pn\\-2|po(ck|rt|se)|prox|psio|pt\\-g|qa\\-a|qc(07|12|21|32|60|\\-[2-7]|i\\-)|qtek|r380|r600|raks|rim9|ro(ve|zo)|s55\\/|sa(ge|ma|mm|ms|ny|va)|sc(01|h\\-|oo|p\\-)|sdk\\/|se(c(\\-|0|1)|47|mc|nd|ri)|sgh\\-|shar|sie(\\-|m)|sk\\-0|sl(45|id)|sm(al|ar|b3|it|t5)|so(ft|ny)|sp(01|h\\-|v\\-|v )|sy(01|mb)|t2(18|50)|t6(00|10|18)|ta(gt|lk)|tcl\\-|tdg\\-|tel(i|m)|tim\\-|t\\-mo|to(pl|sh)|ts(70|m\\-|m3|m5)|tx\\-9|up(\\.b|g1|si)|utst|v400|v750|veri|vi(rg|te)|vk(40|5[0-3]|\\-v)|vm40|voda|vulc|vx(52|53|60|61|70|80|81|83|85|98)|w3c(\\-| )|webc|whit|wi(g |nc|nw)|wmlb|wonu|x700|xda(\\-|2|g)|yas\\-|your|zeto|zte\\-", RegexOptions.IgnoreCase | RegexOptions.Multiline);
             // A null or empty user agent counts as desktop. The first pattern is searched anywhere
             // in the string, the second only against its first four characters. The length check
             // keeps Substring(0, 4) from throwing on agents shorter than four characters.
-            if (!string.IsNullOrEmpty(text) && (regex.IsMatch(text) || (text.Length >= 4 && regex2.IsMatch(text.Substring(0, 4)))))
+            if (!string.IsNullOrEmpty(userAgent) && (userAgentReg.IsMatch(userAgent) || (userAgent.Length >= 4 && userAgentPrefixReg.IsMatch(userAgent.Substring(0, 4)))))
             {
                 // Redirect(string) ends the response, so nothing below runs for mobile visitors.
                 // It sits before the try, so the catch cannot swallow the end of the response.
@@ -64,12 +64,12 @@ public partial class web_products : System.Web.UI.Page
                 // reader.
                 sqlDataReader.Close();
                 sqlDataReader.Dispose();
-                // num is an int, so only its digits and sign enter the SQL text. The product is the
+                // keyid is an int, so only its digits and sign enter the SQL text. The product is the
                 // one with this keyid on the request host.
                 SqlCommand selectCommand = new SqlCommand(string.Concat(new object[]
                 {
                         "select * from [dorvitra_taoke_Product] where keyid=",
-                        num,
+                        keyid,
                         " and sitedomain=@host"
                 }), this.db.conn);
                 selectCommand.Parameters.AddWithValue("@host", Request.Url.Host);
@@ -86,10 +86,9 @@ public partial class web_products : System.Web.UI.Page
                         if (reader["ProductUrl"].ToString().Contains("item.taobao.com"))
                         {
                             this.productinfo.Text += "<div class=\"row\">";
-                            Label label = this.productinfo;
-                            label.Text = string.Concat(new object[]
+                            this.productinfo.Text = string.Concat(new object[]
                             {
-                                    label.Text,
+                                    this.productinfo.Text,
                                     "<div class=\"span10 offset1\"><a href=\"",
                                     reader["ProductUrl"],
                                     "\" target=\"_blank\"><img src=\"",
@@ -98,10 +97,9 @@ public partial class web_products : System.Web.UI.Page
                                     reader["ProductPic"].ToString(),
                                     "\" /></a></div>"
                             });
-                            Label label2 = this.productinfo;
-                            label2.Text = string.Concat(new object[]
+                            this.productinfo.Text = string.Concat(new object[]
                             {
-                                    label2.Text,
+                                    this.productinfo.Text,
                                     "<div class=\"span9 productname\"><a href=\"",
                                     reader["ProductUrl"],
                                     "\" target=\"_blank\">",
@@ -113,20 +111,18 @@ public partial class web_products : System.Web.UI.Page
                         else
                         {
                             this.productinfo.Text += "<div class=\"row\">";
-                            Label label3 = this.productinfo;
-                            label3.Text = string.Concat(new object[]
+                            this.productinfo.Text = string.Concat(new object[]
                             {
-                                    label3.Text,
+                                    this.productinfo.Text,
                                     "<div class=\"span10 offset1\"><a href=\"http://",
                                     reader["ProductPic"],
                                     "\" target=\"_blank\"><img src=\"http://",
                                     reader["ProductPic"].ToString(),
                                     "\" /></a></div>"
                             });
-                            Label label4 = this.productinfo;
-                            label4.Text = string.Concat(new string[]
+                            this.productinfo.Text = string.Concat(new string[]
                             {
-                                    label4.Text,
+                                    this.productinfo.Text,
                                     "<div class=\"span9 productname\"><a href=\"http://",
                                     Request.Url.Host,
                                     "/go.aspx?pid=",
@@ -135,15 +131,12 @@ public partial class web_products : System.Web.UI.Page
                                     Clean.ApiTitle(reader["ProductName"].ToString()),
                                     "</a></div>"
                             });
-                            Label label5 = this.productinfo;
-                            label5.Text = label5.Text + "<div class=\"span9 text-center font24\">￥" + Convert.ToDouble(reader["ProductPrice"].ToString()) + "</div>";
-                            Label label6 = this.productinfo;
-                            label6.Text = label6.Text + "<div class=\"span9 text-center font18\"><a href=\"" + reader["ProductUrl"].ToString() + "\" target=\"_blank\">点击进入淘宝原网站下单购买<i class=\"fa fa-shopping-cart\"></i></a></div>";
+                            this.productinfo.Text = this.productinfo.Text + "<div class=\"span9 text-center font24\">￥" + Convert.ToDouble(reader["ProductPrice"].ToString()) + "</div>";
+                            this.productinfo.Text = this.productinfo.Text + "<div class=\"span9 text-center font18\"><a href=\"" + reader["ProductUrl"].ToString() + "\" target=\"_blank\">点击进入淘宝原网站下单购买<i class=\"fa fa-shopping-cart\"></i></a></div>";
                             this.productinfo.Text += "</div>";
-                            Label label7 = this.productinfo;
                             // The buy image is looked up under the site's skin folder, so each
                             // skin must ship images/taobao_goumai.png.
-                            label7.Text = label7.Text + "<div class=\"span9 text-center font18\" style=\"padding-top: 12px; padding-bottom: 6px;\"><a href=\"" + reader["ProductUrl"].ToString() + "\" target=\"_blank\" id=\"buylink1\"><img src=\"/skin/" + this.skin + "/images/taobao_goumai.png\" /></a></div>";
+                            this.productinfo.Text = this.productinfo.Text + "<div class=\"span9 text-center font18\" style=\"padding-top: 12px; padding-bottom: 6px;\"><a href=\"" + reader["ProductUrl"].ToString() + "\" target=\"_blank\" id=\"buylink1\"><img src=\"/skin/" + this.skin + "/images/taobao_goumai.png\" /></a></div>";
                             this.productinfo.Text += "</div>";
                         }
                     }
@@ -174,10 +167,9 @@ public partial class web_products : System.Web.UI.Page
                         if (row["ProductUrl"].ToString().Contains("item.taobao.com"))
                         {
                             this.productinfo.Text += "<div class=\"col-md-4\">";
-                            Label label8 = this.productinfo;
-                            label8.Text = string.Concat(new string[]
+                            this.productinfo.Text = string.Concat(new string[]
                             {
-                                    label8.Text,
+                                    this.productinfo.Text,
                                     "<a href=\"",
                                     row["ProductUrl"].ToString(),
                                     "\" target=\"_blank\"><img src=\"",
@@ -191,20 +183,18 @@ public partial class web_products : System.Web.UI.Page
                         else
                         {
                             this.productinfo.Text += "<div class=\"col-md-4\">";
-                            Label label10 = this.productinfo;
-                            label10.Text = string.Concat(new string[]
+                            this.productinfo.Text = string.Concat(new string[]
                             {
-                                    label10.Text,
+                                    this.productinfo.Text,
                                     "<a href=\"http://",
                                     row["ProductPic"].ToString(),
                                     "\" target=\"_blank\"><img src=\"http://",
                                     row["ProductPic"].ToString(),
                                     "\" /></a>"
                             });
-                            Label label11 = this.productinfo;
-                            label11.Text = string.Concat(new string[]
+                            this.productinfo.Text = string.Concat(new string[]
                             {
-                                    label11.Text,
+                                    this.productinfo.Text,
                                     "<h3><a href=\"http://",
                                     Request.Url.Host,
                                     "/go.aspx?pid=",
@@ -213,10 +203,8 @@ public partial class web_products : System.Web.UI.Page
                                     Clean.ApiTitle(row["ProductName"].ToString()),
                                     "</a></h3>"
                             });
-                            Label label12 = this.productinfo;
-                            label12.Text = label12.Text + "<h4>￥" + Convert.ToDouble(row["ProductPrice"].ToString()) + "</h4>";
-                            Label label13 = this.productinfo;
-                            label13.Text = label13.Text + "<p><a href=\"" + row["ProductUrl"].ToString() + "\" class=\"btn btn-primary\" role=\"button\">马上购买</a></p>";
+                            this.productinfo.Text = this.productinfo.Text + "<h4>￥" + Convert.ToDouble(row["ProductPrice"].ToString()) + "</h4>";
+                            this.productinfo.Text = this.productinfo.Text + "<p><a href=\"" + row["ProductUrl"].ToString() + "\" class=\"btn btn-primary\" role=\"button\">马上购买</a></p>";
                             this.productinfo.Text += "</div>";
                         }
                     }
