@@ -19,7 +19,7 @@ create table [webdhlei] (
   url nvarchar(255)
 );
 
--- 用途：default.3.aspx.cs（首页热词）、sitemap.aspx.cs
+-- 用途：_default.aspx.cs（首页热词）、sitemap.aspx.cs
 create table [Thotsy] (
   ids int identity(1,1) primary key,
   webhost nvarchar(255),
@@ -29,7 +29,7 @@ create table [Thotsy] (
   Popnotes int default 0
 );
 
--- 用途：default.3.aspx.cs（首页站点设置与皮肤）
+-- 用途：_default.aspx.cs（首页站点设置与皮肤）
 create table [Tsites] (
   id int identity(1,1) primary key,
   webhost nvarchar(255),
