@@ -33,7 +33,7 @@ public partial class admin_addadmin : System.Web.UI.Page
             Response.Write(StringTable.Get(22));
             Response.End();
         }
-        if (Convert.ToInt32(ConnObj.Countadmin(Conn.Adminuser(Request.Cookies[StringTable.Get(0)]))) == 0)
+        if (ConnObj.Countadmin(Conn.Adminuser(Request.Cookies[StringTable.Get(0)])) == 0)
         {
             Response.Write(StringTable.Get(22));
             Response.End();

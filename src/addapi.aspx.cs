@@ -32,7 +32,7 @@ public partial class admin_addapi : System.Web.UI.Page
             Response.Write("<script>alert('请先登录！');</script>");
             Response.End();
         }
-        else if (Convert.ToInt32(conn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))) == 0)
+        else if (conn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"])) == 0)
         {
             Response.Write("<script>alert('请先登录！');</script>");
             Response.End();

@@ -32,7 +32,7 @@ public partial class admin_addcaiji : System.Web.UI.Page
             Response.Write("<script src='/JS/shezhiziyuan.js' ></script>");
             Response.End();
         }
-        if (Convert.ToInt32(myconn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))) == 0)
+        if (myconn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"])) == 0)
         {
             Response.Write("<script src='/JS/shezhiziyuan.js' ></script>");
             Response.End();

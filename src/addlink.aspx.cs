@@ -19,7 +19,7 @@ public partial class admin_addlink : System.Web.UI.Page
             Response.Write("<script language='javascript'>top.location='/';</script>");
             Response.End();
         }
-        if (Convert.ToInt32(Conn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))) == 0)
+        if (Conn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"])) == 0)
         {
             Response.Write("<script language='javascript'>top.location='/';</script>");
             Response.End();

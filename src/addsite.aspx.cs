@@ -36,7 +36,7 @@ public partial class admin_addsite : System.Web.UI.Page
             Response.Write("对不起，您没有登录");
             Response.End();
         }
-        if (Convert.ToInt32(zenrilia.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))) == 0)
+        if (zenrilia.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"])) == 0)
         {
             Response.Write("对不起，您没有登录");
             Response.End();

@@ -137,8 +137,7 @@ public class admin_editclass : System.Web.UI.Page
                     System.IO.File.Delete(oldPic);
                 }
             }
-            string S = oFile.Upload(File1, this.message);
-            path = S;
+            path = oFile.Upload(File1, this.message);
             File1.PostedFile.SaveAs(System.Web.HttpContext.Current.Server.MapPath("~/upfile/image/" + path + ""));
         }
 

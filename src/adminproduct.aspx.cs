@@ -21,7 +21,7 @@ public partial class admin_adminproduct : System.Web.UI.Page
             Response.Write(StringTable.Get(22));
             Response.End();
         }
-        if (Convert.ToInt32(conn.Countadmin(Conn.Adminuser(Request.Cookies[StringTable.Get(0)]))) == 0)
+        if (conn.Countadmin(Conn.Adminuser(Request.Cookies[StringTable.Get(0)])) == 0)
         {
             Response.Write(StringTable.Get(22));
             Response.End();

@@ -20,7 +20,7 @@ public partial class admin_clearkeywords : System.Web.UI.Page
             Response.Write(StringTable.Get(22));
             Response.End();
         }
-        else if (Convert.ToInt32(conn.Countadmin(Conn.Adminuser(Request.Cookies[StringTable.Get(0)]))) == 0)
+        else if (conn.Countadmin(Conn.Adminuser(Request.Cookies[StringTable.Get(0)])) == 0)
         {
             Response.Write(StringTable.Get(22));
             Response.End();

@@ -18,7 +18,7 @@ public partial class admin_editsite : System.Web.UI.Page
             Response.Write("<script language='javascript'>top.location='/';</script>");
             Response.End();
         }
-        if (Convert.ToInt32(Conn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))) == 0)
+        if (Conn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"])) == 0)
         {
             Response.Write("<script language='javascript'>top.location='/';</script>");
             Response.End();
@@ -87,8 +87,7 @@ public partial class admin_editsite : System.Web.UI.Page
 			{
 				Upfile.Delete("/UploadFiles/", sitelogo.Value);
 			}
-            string ss=Upfile.Upload(File1, message).ToString();
-            sitelo = ss;
+            sitelo = Upfile.Upload(File1, message);
             File1.PostedFile.SaveAs(HttpContext.Current.Server.MapPath("/UploadFiles/" + sitelo));
         }
         string sitena = Clean.Encode(sitename.Text.ToString());

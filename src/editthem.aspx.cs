@@ -28,7 +28,7 @@ public class admin_editthem : System.Web.UI.Page
         }
         else
         {
-            if (Convert.ToInt32(cn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"])))==0)
+            if (cn.Countadmin(Conn.Adminuser(Request.Cookies["dorvitra"]))==0)
             {
                 Response.Write("<script type='text/javascript'>alert('非法登录!');history.go(-1);</script>");
                 Response.End();

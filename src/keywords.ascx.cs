@@ -128,11 +128,10 @@ public partial class skin_default_keywords : System.Web.UI.UserControl
                 {
                     lb.Text = lb.Text + "<li class=\"line4 spbor-a\">";
                     lb.Text = lb.Text + "<a class=\"ent\" href=\"redirect.aspx?UrlType=Detail&GoodsID=" + dr["ProductId"].ToString() + "\" target=\"_blank\"><img original=\"" + dr["Cover"].ToString() + "\"  alt=\"" + dr["ntitle"].ToString() + "\"></a>";
-                    Label tm = lb;
-                    tm.Text = tm.Text + "<a class=\"js conp\" href=\"redirect.aspx?UrlType=Detail&GoodsID=" + dr["ProductId"].ToString() + "\" target=\"_blank\">" + dr["ntitle"].ToString() + "</a>";
+                    lb.Text = lb.Text + "<a class=\"js conp\" href=\"redirect.aspx?UrlType=Detail&GoodsID=" + dr["ProductId"].ToString() + "\" target=\"_blank\">" + dr["ntitle"].ToString() + "</a>";
                     // The coupon figure is CouponAmount times Commission taken as a percentage.
                     // For example, 20 and 30 give 6.
-                    tm.Text = tm.Text + "<div class=\"btn_1 js-coup-"+ dr["ProductId"].ToString() + "\" ><a href=\"redirect.aspx?UrlType=Detail&GoodsID=" + dr["ProductId"].ToString() + "\" target=\"_blank\" class=\"amount btn-quan\">领<span>" + System.Convert.ToDouble(dr["CouponAmount"].ToString()) * System.Convert.ToDouble(dr["Commission"].ToString()) / 100 + "元</span></a><a href=\"redirect.aspx?UrlType=Detail&GoodsID=" + dr["ProductId"].ToString() + "\" target=\"_blank\" class=\"buy\">下单赚返</a></div>";
+                    lb.Text = lb.Text + "<div class=\"btn_1 js-coup-"+ dr["ProductId"].ToString() + "\" ><a href=\"redirect.aspx?UrlType=Detail&GoodsID=" + dr["ProductId"].ToString() + "\" target=\"_blank\" class=\"amount btn-quan\">领<span>" + System.Convert.ToDouble(dr["CouponAmount"].ToString()) * System.Convert.ToDouble(dr["Commission"].ToString()) / 100 + "元</span></a><a href=\"redirect.aspx?UrlType=Detail&GoodsID=" + dr["ProductId"].ToString() + "\" target=\"_blank\" class=\"buy\">下单赚返</a></div>";
                     lb.Text += "</li>";
                 }
                 else
@@ -142,7 +141,7 @@ public partial class skin_default_keywords : System.Web.UI.UserControl
                     lb.Text = lb.Text + "<a class=\"fo\" href=\"redirect.aspx?UrlType=Detail&GoodsID=" + dr["ProductId"].ToString() + "\" target=\"_blank\">" + Clean.ApiTitle(dr["ntitle"].ToString()) + "</a>";
                     // The final price is Money less CouponAmount and SubsidyAmount, shown with one
                     // decimal. For example, 99, 20 and 5 give "74.0".
-                    lb.Text = lb.Text + "<span class=\"conp btn-quan\">到手价¥<font>" + System.Convert.ToDouble(System.Convert.ToDouble(dr["Money"].ToString()) - System.Convert.ToDouble(dr["CouponAmount"].ToString()) - System.Convert.ToDouble(dr["SubsidyAmount"].ToString())).ToString("0.0") + "</font></span>";
+                    lb.Text = lb.Text + "<span class=\"conp btn-quan\">到手价¥<font>" + (System.Convert.ToDouble(dr["Money"].ToString()) - System.Convert.ToDouble(dr["CouponAmount"].ToString()) - System.Convert.ToDouble(dr["SubsidyAmount"].ToString())).ToString("0.0") + "</font></span>";
                     lb.Text = lb.Text + "<a style=\"display:none\" class=\"amou\" href=\"redirect.aspx?UrlType=Detail&GoodsID=" + dr["ProductId"].ToString() + "\" target=\"_blank\">领<font>" + System.Convert.ToDouble(dr["CouponAmount"].ToString()) * System.Convert.ToDouble(dr["Commission"].ToString()) / 100 + "元</font></a>";
                     lb.Text = lb.Text + "<em class=\"sy\"><i class=\"sj\">" + dr["SupplyCost"].ToString() + "</i><span class=\"couppy\"> ¥<span>" + System.Convert.ToDouble(dr["CouponAmount"].ToString()) * System.Convert.ToDouble(dr["Commission"].ToString()) / 100 + "</span></span></em>";
                     lb.Text += "</li>";
