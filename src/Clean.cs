@@ -445,7 +445,7 @@ public class Clean
             string[] arrList = listRoomNumber.Split('|');
             for (int i = 0; i < arrList.Length; i++)
             {
-                // 整词匹配：没有 / 的 m、tv 等不再匹配 .com 这样的一部分
+                // 整词匹配：没有 / 的 m、tv 等不匹配 .com 这样的一部分
                 if (Regex.IsMatch(output, @"\b" + Regex.Escape(arrList[i]) + (arrList[i].EndsWith("/") ? "" : @"\b")))
                 {
                     return false;

@@ -93,7 +93,7 @@ public class Conn
     }
     /// <summary>
     /// 登录 cookie 里签过名的管理员名；没有 cookie 或 cookie 不是登录页签发的时为 null。
-    /// 和原来一样，登录在关闭浏览器前一直有效，票据的过期时间不看
+    /// 登录在关闭浏览器前一直有效，票据的过期时间不看
     /// </summary>
     public static string Adminuser(HttpCookie cookie)
     {

@@ -32,7 +32,7 @@ public partial class admin_login : System.Web.UI.Page
         ClassImages.Role(zenrilia._url);
 
 
-        // 用户名和密码作参数进语句，不再经 Encodesql 删词：添加管理员时存的是 Clean.Encode 后的原样
+        // 用户名和密码作参数进语句，不经 Encodesql 删词：添加管理员时存的是 Clean.Encode 后的原样
         string zhanghao = Clean.Encode(adminuser.Text).ToString();
 
         string mim = FormsAuthentication.HashPasswordForStoringInConfigFile(Clean.Encode(adminpass.Text).ToString(), "MD5");
